@@ -1,0 +1,142 @@
+using System;
+using Microsoft.Xna.Framework;
+
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+
+using TormeBex;
+
+namespace TormeBex
+{
+    /// <summary>
+    /// Computer-controlled fighter: it has no special attacks, hides the pointer, and fills its
+    /// action pattern at random instead of through commands.
+    /// </summary>
+    public class GameObjectAi_ID0000 : GameObjectActor
+    {
+        public GameObjectAi_ID0000(GameCore gameCore, string name, ActorPosition actorPosition) :
+            base(gameCore, name, actorPosition)
+        {
+            // Special attack slots stay null, so callers must treat a null entry as "no attack".
+            pointerDisp = false;
+
+            normalAttack = gameCore.taskBattle.attack_ID0001N;
+
+            specialAttack[(int)AttackAttribute.Left] = null;
+            specialAttack[(int)AttackAttribute.Top] = null;
+            specialAttack[(int)AttackAttribute.Right] = null;
+            specialAttack[(int)AttackAttribute.Bottom] = null;
+
+            cutin = gameCore.textureSpecialAttack_1;
+
+            model[(int)ActorDrawPosture.Normal] = gameCore.modelCharacter1_0;
+            model[(int)ActorDrawPosture.Attack] = gameCore.modelCharacter1_1;
+            model[(int)ActorDrawPosture.Damage] = gameCore.modelCharacter1_2;
+            model[(int)ActorDrawPosture.Dead] = gameCore.modelCharacter1_3;
+
+            skinning[(int)ActorDrawPosture.Normal] = gameCore.skinningCharacter1_0;
+            skinning[(int)ActorDrawPosture.Attack] = gameCore.skinningCharacter1_1;
+            skinning[(int)ActorDrawPosture.Damage] = gameCore.skinningCharacter1_2;
+            skinning[(int)ActorDrawPosture.Dead] = gameCore.skinningCharacter1_3;
+
+            materialSet[(int)ActorDrawPosture.Normal] = gameCore.materialCharacter1_0;
+            materialSet[(int)ActorDrawPosture.Attack] = gameCore.materialCharacter1_1;
+            materialSet[(int)ActorDrawPosture.Damage] = gameCore.materialCharacter1_2;
+            materialSet[(int)ActorDrawPosture.Dead] = gameCore.materialCharacter1_3;
+
+            animationPlayer[(int)ActorDrawPosture.Normal] = gameCore.animationCharacter1_0;
+            animationPlayer[(int)ActorDrawPosture.Attack] = gameCore.animationCharacter1_1;
+            animationPlayer[(int)ActorDrawPosture.Damage] = gameCore.animationCharacter1_2;
+            animationPlayer[(int)ActorDrawPosture.Dead] = gameCore.animationCharacter1_3;
+
+            PostureRequest(ActorDrawPosture.Normal);
+        }
+
+        #region コマンド
+
+        public override void CommandInitialize(GameCore gameCore)
+        {
+            // No command input for the computer side.
+            uiCommand = 0;
+        }
+
+        #endregion
+
+        #region 行動
+
+        /// <summary>
+        /// Fills actionMatrix with val2, then flips exactly attackNum random cells to val1: attack
+        /// marks 15 cells with 1, defence leaves 10 cells at 0 among 1s.
+        /// </summary>
+        public override void ActionInitialize(GameCore gameCore, bool attack)
+        {
+            int val0, val1, val2, val3;
+            bool cont;
+            int attackNum;
+
+            //攻撃用ビット列
+            if (attack == true)
+            {
+                val1 = 1;
+                val2 = 0;
+                attackNum = 15;
+            }
+            //防御用ビット列
+            else
+            {
+                val1 = 0;
+                val2 = 1;
+                attackNum = 10;
+            }
+
+            //0埋め
+            for (val0 = 0; val0 < actionMatrix.Length; val0++)
+            {
+                actionMatrix[val0] = val2;
+            }
+
+            //1詰め
+            for (val0 = 0; val0 < attackNum; val0++)
+            {
+                cont = false;
+                do
+                {
+                    // Picks from 0 to 23, so cell 24 is never chosen; attackNum must stay at 24 or
+                    // less or this loop never ends.
+                    val3 = gameCore.random.Next(0, 24);
+                    // Redraws until an unflipped cell is hit, so no cell is counted twice.
+                    if (actionMatrix[val3] == val2)
+                    {
+                        actionMatrix[val3] = val1;
+                        cont = true;
+                    }
+                } while (cont == false);
+            }
+        }
+
+        public override bool Action(GameCore gameCore)
+        {
+            return true;
+        }
+
+        #endregion
+
+        #region ボイス
+
+        public override void Voice(GameCore gameCore, ActorVoice voideType)
+        {
+            switch (voideType)
+            {
+                case ActorVoice.Attack:
+                    break;
+
+                case ActorVoice.Damage:
+                    break;
+
+                case ActorVoice.SpecialAttack:
+                    break;
+            }
+        }
+        #endregion
+    }
+}
