@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Storage;
 using SkinnedModel;
 
 namespace TormeBex
@@ -273,8 +272,7 @@ namespace TormeBex
             graphics.SynchronizeWithVerticalRetrace = true;
 
             // ターゲットとなるシェーダーモデル
-            graphics.MinimumVertexShaderProfile = Microsoft.Xna.Framework.Graphics.ShaderProfile.VS_3_0;
-            graphics.MinimumPixelShaderProfile = Microsoft.Xna.Framework.Graphics.ShaderProfile.PS_3_0;
+            graphics.GraphicsProfile = GraphicsProfile.HiDef;
 
             // バックバッファサイズを設定する前にウインドウサイズが更新されてしまったので…
             graphics.PreferredBackBufferWidth = 1280;
@@ -725,23 +723,8 @@ namespace TormeBex
             PresentationParameters pp = e.GraphicsDeviceInformation.PresentationParameters;
             GraphicsAdapter adapter = e.GraphicsDeviceInformation.Adapter;
 
-            // マルチサンプル有効チェック(ハードウェアがサポートしているかを確認している)
-            SurfaceFormat sf = adapter.CurrentDisplayMode.Format;
-            int quality = 0;
-            quality = 0;
-            // Asks the hardware how many quality levels four-sample antialiasing has for the
-            // current display format, windowed set to false, with the count written into quality.
-            adapter.CheckDeviceMultiSampleType(
-                DeviceType.Hardware,
-                sf,
-                false,
-                MultiSampleType.FourSamples,
-                out quality);
-            pp.MultiSampleType = MultiSampleType.FourSamples;
-            // Quality levels run from zero to count minus one, so subtracting one picks the
-            // highest level the adapter reported; for example, four reported levels give quality
-            // 3.
-            pp.MultiSampleQuality = quality - 1;
+            // 4xマルチサンプル
+            pp.MultiSampleCount = 4;
         }
     }
 }

@@ -1132,7 +1132,7 @@ namespace TormeBex
 			BattleFinishDraw(graphics, content, gameCore);
 
 			// フェードのレンダリング
-			if (gameCore.taskManager.GetStatus() != TaskManager.Status.None)
+			if (gameCore.taskManager.GetStatus() != TaskManagerStatus.None)
 			{
 				// The fade parameter is scaled from 0..1 to a black overlay alpha; for example,
 				// 0.5 gives alpha 127.

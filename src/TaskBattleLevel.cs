@@ -297,7 +297,7 @@ namespace TormeBex
 			UserInterfaceManager.Draw(gameTime, graphics, content, soundBank, gameCore, this.userinterfaceList);
 
 			//フェードインアウト
-			if (gameCore.taskManager.GetStatus() != TaskStatus.None)
+			if (gameCore.taskManager.GetStatus() != TaskManagerStatus.None)
 			{
 				// The fade parameter is scaled to an alpha byte, for example 0.5 becomes 127.
 				byte fadeColor = (byte)(gameCore.taskManager.GetFadeParam() * 255f);
@@ -306,7 +306,7 @@ namespace TormeBex
 					graphics,
 					content,
 					gameCore.effectColor,
-					new Color(0, 0, 0, fadeColor)
+					new Color((byte)0, (byte)0, (byte)0, fadeColor)
 				);
 			}
 		}

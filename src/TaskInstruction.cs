@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.GamerServices;
 
 namespace TormeBex
@@ -197,11 +196,11 @@ namespace TormeBex
 			//-------------------
 			// 暗転を描画する
 			//-------------------
-			if (gameCore.taskManager.GetStatus() != TaskPhase.None)
+			if (gameCore.taskManager.GetStatus() != TaskManagerStatus.None)
 			{
 				// Fade value 0 to 1 scaled to alpha, so 1.0 gives a fully black overlay.
 				byte fadeParam = (byte)(gameCore.taskManager.GetFadeParam() * 255.0f);
-				gameCore.drawManager.DrawFade(graphics, content, gameCore.effectColor, new Color(0, 0, 0, fadeParam));
+				gameCore.drawManager.DrawFade(graphics, content, gameCore.effectColor, new Color((byte)0, (byte)0, (byte)0, fadeParam));
 			}
 		}
 

@@ -132,7 +132,7 @@ namespace TormeBex
 			UserInterfaceManager.Draw(gameTime, graphics, content, soundBank, gameCore, userinterfaceList);
 
 			// フェード描画
-			if (gameCore.taskManager.GetStatus() != TaskStatus.Execute)
+			if (gameCore.taskManager.GetStatus() != TaskManagerStatus.None)
 			{
 				// While the task manager is fading, the fade value 0–1 is mapped to black-overlay
 				// alpha 0–255.

@@ -123,7 +123,7 @@ namespace TormeBex
 			//----------------------------
 			// トライアルモード用の処理
 			//----------------------------
-			if (Guide.IsTrialMode && inputManager.GetStateDown() == GameInput.X)
+			if (Guide.IsTrialMode && inputManager.GetStateDown(InputButton.X))
 			{
 				// The store is opened only for a signed-in player on the controller that owns this
 				// task; otherwise X is swallowed and does nothing.
@@ -227,13 +227,13 @@ namespace TormeBex
 					"X Button : Show Marketplace");
 			}
 			//--- 暗転を描画する ---
-			if (gameCore.taskManager.GetStatus() != TaskPhase.None)
+			if (gameCore.taskManager.GetStatus() != TaskManagerStatus.None)
 			{
 				// The fade value is treated as 0 to 1 and scaled to an alpha byte, so 0.5 gives
 				// 127 and 1.0 gives 255.
 				byte fadeParam = (byte)(gameCore.taskManager.GetFadeParam() * 255.0f);
 				gameCore.drawManager.DrawFade(graphics, content,
-					gameCore.effectColor, new Color(0, 0, 0, fadeParam));
+					gameCore.effectColor, new Color((byte)0, (byte)0, (byte)0, fadeParam));
 			}
 		}
 

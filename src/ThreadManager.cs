@@ -20,7 +20,9 @@ namespace TormeBex
 		{
 			// Pins the thread to a single hardware thread on Xbox 360; this only applies to the
 			// thread it is called from, so call it inside the worker.
+#if XBOX
 			thread.SetProcessorAffinity(new int[] { hardwareThread });
+#endif
 		}
 
 		// スレッド開始

@@ -19,35 +19,35 @@ namespace TormeBex
             // Only one input is forwarded per frame; the first set bit in this order wins, so
             // pressing up and a button together sends only up (0).
             int key = -1;
-            if ((inputManager.GetStateDown() & (uint)InputManagerID.cursorupid) != 0)
+            if ((inputManager.GetStateDown() & (uint)InputButton.Up) != 0)
             {
                 key = 0;
             }
-            else if ((inputManager.GetStateDown() & (uint)InputManagerID.cursordownid) != 0)
+            else if ((inputManager.GetStateDown() & (uint)InputButton.Down) != 0)
             {
                 key = 1;
             }
-            else if ((inputManager.GetStateDown() & (uint)InputManagerID.cursorleftid) != 0)
+            else if ((inputManager.GetStateDown() & (uint)InputButton.Left) != 0)
             {
                 key = 2;
             }
-            else if ((inputManager.GetStateDown() & (uint)InputManagerID.cursorrightid) != 0)
+            else if ((inputManager.GetStateDown() & (uint)InputButton.Right) != 0)
             {
                 key = 3;
             }
-            else if ((inputManager.GetStateDown() & (uint)InputManagerID.ID1id) != 0)
+            else if ((inputManager.GetStateDown() & (uint)InputButton.A) != 0)
             {
                 key = 4;
             }
-            else if ((inputManager.GetStateDown() & (uint)InputManagerID.ID2id) != 0)
+            else if ((inputManager.GetStateDown() & (uint)InputButton.B) != 0)
             {
                 key = 5;
             }
-            else if ((inputManager.GetStateDown() & (uint)InputManagerID.ID3id) != 0)
+            else if ((inputManager.GetStateDown() & (uint)InputButton.X) != 0)
             {
                 key = 6;
             }
-            else if ((inputManager.GetStateDown() & (uint)InputManagerID.ID4id) != 0)
+            else if ((inputManager.GetStateDown() & (uint)InputButton.Y) != 0)
             {
                 key = 7;
             }

@@ -95,7 +95,7 @@ namespace KnightOfMirror
             gameCore.Draw(gameTime);
             base.Draw(gameTime);
         }
-        protected override void OnExiting(Object sender, EventArgs args)
+        protected override void OnExiting(Object sender, ExitingEventArgs args)
         {
             // The core is notified before the base handler runs.
             gameCore.OnExiting(sender, args);
