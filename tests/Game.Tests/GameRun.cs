@@ -109,6 +109,41 @@ namespace Game.Tests
             return WaitUntil(() => CurrentTask == task && Core.taskManager.GetStatus() == TaskManagerStatus.None);
         }
 
+        // A private field of one of the game's objects.
+        public static object Get(object owner, string field)
+        {
+            return owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
+        }
+
+        // Whether a task's AudioManager has a cue of that name playing or played.
+        public static bool Played(AudioManager audioManager, string cue)
+        {
+            return ((System.Collections.Hashtable)Get(audioManager, "audio")).ContainsKey(cue);
+        }
+
+        // From the boot screen to the title, pad 0 taking control.
+        public IEnumerable<bool> ToTitle()
+        {
+            foreach (bool f in WaitUntil(() => Frame > 2)) yield return f;
+            foreach (bool f in Tap(PadButton.A)) yield return f;
+            foreach (bool f in WaitForTask(Core.taskTitle)) yield return f;
+        }
+
+        // From the boot screen through the menus into the first battle.
+        public IEnumerable<bool> ToBattle()
+        {
+            foreach (bool f in ToTitle()) yield return f;
+            foreach (bool f in Tap(PadButton.A)) yield return f;
+            foreach (bool f in WaitForTask(Core.taskInstruction)) yield return f;
+            for (int page = 0; page < 6; page++)
+                foreach (bool f in Tap(PadButton.A)) yield return f;
+            foreach (bool f in WaitForTask(Core.taskStory)) yield return f;
+            foreach (bool f in Tap(PadButton.A)) yield return f;
+            foreach (bool f in WaitForTask(Core.taskBattleLevel)) yield return f;
+            foreach (bool f in Tap(PadButton.A)) yield return f;
+            foreach (bool f in WaitForTask(Core.taskBattle)) yield return f;
+        }
+
         public object CurrentTask
         {
             get { return typeof(TaskManager).GetField("taskCurrent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Core.taskManager); }
