@@ -26,6 +26,9 @@ namespace TormeBex
 			FontDictionary,
 		}
 		
+		/// <summary>Sound メッセージの param1 (リストは 1)</summary>
+		public enum Sound : int { Active = 1 }
+		
 		/// <summary>
 		/// 文字表示モード
 		/// </summary>
