@@ -1,0 +1,176 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using TormeBex;
+
+namespace TormeBex
+{
+    /// <summary>
+    /// Normal attack of opponent 1 (level 2). Same as Attack_ID0001N but with damage from 165 to
+    /// 265, a third of the way from its 75-125 to Attack_ID0004N's 350-550; red like both.
+    /// </summary>
+    public class Attack_ID0002N : AttackBase
+    {
+        private Vector3 attackEffectPosition = new Vector3(0.0f, 0.0f, 0.0f);
+        private Vector3 attackEffectScaleFrom = new Vector3(0.0f, 0.0f, 0.0f);
+        private Vector3 attackEffectScaleTo = new Vector3(75.0f, 200.0f, 75.0f);
+
+        private Vector3 damageEffectPosition = new Vector3(0.0f, 0.0f, 0.0f);
+        private Vector3 damageEffectRotation = new Vector3(0.0f, 0.0f, 0.0f);
+        private Vector3 damageEffectScaleFrom = new Vector3(48.0f, 0.0f, 0.0f);
+        private Vector3 damageEffectScaleTo = new Vector3(0.0f, 128.0f, 0.0f);
+
+        public Attack_ID0002N()
+        {
+            name = null;
+
+            //攻撃順
+            //0,   1,  2,  3,  4,
+            //5,   6,  7,  8,  9,
+            //10, 11, 12, 13, 14,
+            //15, 16, 17, 18, 19,
+            //20, 21, 22, 23, 24
+            actionMatrix[0] = 0;
+            actionMatrix[1] = 0;
+            actionMatrix[2] = 0;
+            actionMatrix[3] = 0;
+            actionMatrix[4] = 0;
+            actionMatrix[5] = 0;
+            actionMatrix[6] = 0;
+            actionMatrix[7] = 0;
+            actionMatrix[8] = 0;
+            actionMatrix[9] = 0;
+            actionMatrix[10] = 0;
+            actionMatrix[11] = 0;
+            actionMatrix[12] = 0;
+            actionMatrix[13] = 0;
+            actionMatrix[14] = 0;
+            actionMatrix[15] = 0;
+            actionMatrix[16] = 0;
+            actionMatrix[17] = 0;
+            actionMatrix[18] = 0;
+            actionMatrix[19] = 0;
+            actionMatrix[20] = 0;
+            actionMatrix[21] = 0;
+            actionMatrix[22] = 0;
+            actionMatrix[23] = 0;
+            actionMatrix[24] = 0;
+        }
+
+        #region 攻撃処理
+
+        private int frame;
+        private int frameCnt;
+
+        public override void AttackInitialize(GameCore gameCore, GameObjectActor gameObjectAttackFrom, GameObjectActor gameObjectAttackTo)
+        {
+            int attackHitCount = gameObjectAttackFrom.GetAttackHitCount(gameCore, gameObjectAttackTo);
+            // Example: 2 hits give 140 frames, with damage on frames 0 and 10.
+            frame = attackHitCount * 10 + 120;
+            frameCnt = 0;
+
+            // Counted once at setup so the perfect guard score is not added every frame.
+            if (attackHitCount == 0)
+            {
+                gameCore.taskBattle.battleScore.OnPerfectGuard();
+            }
+        }
+
+        public override bool Attack(GameCore gameCore, GameObjectActor gameObjectAttackFrom,
+            GameObjectActor gameObjectAttackTo)
+        {
+            if (frameCnt == 0 && frame == 120)
+            {
+                //完全防御
+                if (gameObjectAttackFrom.actorPosition == ActorPosition.Left)
+                {
+                    gameCore.taskBattle.combinationManagerRightSide.PerfectGuard(gameCore);
+                }
+                else
+                {
+                    gameCore.taskBattle.combinationManagerLeftSide.PerfectGuard(gameCore);
+                }
+                PerfectGuardEffect(gameCore, gameObjectAttackTo);
+            }
+            else if (frameCnt < frame - 120 && frameCnt % 10 == 0)
+            {
+                //ダメージ
+                int damageValue = Damage(gameCore, gameObjectAttackFrom, gameObjectAttackTo, 165, 265);
+                DamageEffect(gameCore, gameObjectAttackTo);
+                gameObjectAttackTo.PostureRequest(ActorDrawPosture.Damage);
+                gameObjectAttackTo.VibrationRequest(15);
+                gameObjectAttackTo.Voice(gameCore, ActorVoice.Damage);
+            }
+
+            if (frameCnt == frame)
+            {
+                return true;
+            }
+            frameCnt++;
+            return false;
+        }
+
+        #endregion
+
+        #region エフェクト
+
+        public override void AttackEffect(GameCore gameCore, GameObjectActor gameObjectAttackFrom)
+        {
+            attackEffectPosition.X = gameObjectAttackFrom.position.X;
+            attackEffectPosition.Y = gameObjectAttackFrom.position.Y;
+            attackEffectPosition.Z = gameObjectAttackFrom.position.Z;
+
+            GameObjectEffect_ID0003 gameObjectAttackEffect = (GameObjectEffect_ID0003)
+                gameCore.taskBattle.gameObjectCacheEffect_ID0003.Get();
+            gameObjectAttackEffect.Initialize(
+                gameCore,
+                attackEffectPosition,
+                Vector3.Zero,
+                attackEffectScaleFrom,
+                attackEffectScaleTo,
+                Vector4.One,
+                Vector4.Zero,
+                60,
+                gameCore.texturePillarR);
+            gameCore.taskBattle.arrayEffect.Add(gameObjectAttackEffect);
+
+            gameCore.taskBattle.audioManager.RequestPlay("se_attackstart");
+        }
+
+        private void DamageEffect(GameCore gameCore, GameObjectActor gameObjectAttackTo)
+        {
+            GameObjectEffect_ID0001 gameObjectDamageEffect = (GameObjectEffect_ID0001)
+                gameCore.taskBattle.gameObjectCacheEffect_ID0001.Get();
+            // Same spark placement as the other normal attack: X from -25 to 24, Y from 50 to 99.
+            damageEffectPosition.X = gameObjectAttackTo.position.X + gameCore.random.Next(-25, 25);
+            damageEffectPosition.Y = gameObjectAttackTo.position.Y + gameCore.random.Next(50, 100);
+            damageEffectPosition.Z = gameObjectAttackTo.position.Z + 0.1f;
+
+            damageEffectRotation.X = 0.0f;
+            damageEffectRotation.Y = 0.0f;
+            damageEffectRotation.Z = gameCore.random.Next(15, 165);
+
+            damageEffectScaleFrom.X = 48.0f;
+            damageEffectScaleFrom.Y = 0.0f;
+            damageEffectScaleFrom.Z = 0.0f;
+            damageEffectScaleTo.X = 0.0f;
+            damageEffectScaleTo.Y = 128.0f;
+            damageEffectScaleTo.Z = 0.0f;
+
+            gameObjectDamageEffect.Initialize(
+                gameCore,
+                damageEffectPosition,
+                damageEffectRotation,
+                damageEffectScaleFrom,
+                damageEffectScaleTo,
+                Vector4.One,
+                Vector4.One,
+                15,
+                gameCore.textureEnergyballR);
+            gameCore.taskBattle.arrayEffect.Add(gameObjectDamageEffect);
+
+            gameCore.taskBattle.audioManager.RequestPlay("se_attackhit");
+        }
+
+        #endregion
+    }
+}
