@@ -167,6 +167,7 @@ namespace TormeBex
             // frame counter, not by adding elapsed time.
             this.animationPlayer[(int) this.actorDraw.posture].Update(TimeSpan.FromMilliseconds((double) (time * this.animationClip.Duration.TotalMilliseconds)), false, Matrix.Identity);
             float num2 = 0f;
+            bool vibration = this.actorDraw.vibration;
             if (this.actorDraw.move)
             {
                 // Cosine ease-in/ease-out from 0 to 1: (cos(180 + 180p) + 1) / 2. At p = 0 it is
@@ -212,8 +213,8 @@ namespace TormeBex
                 }
             }
             this.CalculateMatrix(gameCore);
-            // The restore runs only while vibration is still set.
-            if (this.actorDraw.vibration)
+            // The restore also runs on the shake's last frame, so no offset is left behind.
+            if (vibration)
             {
                 this.position.X = num2;
             }
