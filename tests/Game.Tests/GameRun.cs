@@ -73,6 +73,18 @@ namespace Game.Tests
             Assert.True(Frame < frameLimit, "the script did not finish in " + frameLimit + " frames");
         }
 
+        // MonoGame is made for one game a process: it deletes a GL context only when the next
+        // one is made (after SDL has quit, that next SDL no longer knows it, so it is dropped
+        // here), and shuts OpenAL down without letting the next game start it again.
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            var stale = typeof(Microsoft.Xna.Framework.Graphics.GraphicsDevice).GetField("_disposeContexts", BindingFlags.NonPublic | BindingFlags.Static);
+            ((List<IntPtr>)stale.GetValue(null)).Clear();
+            var soundState = typeof(Microsoft.Xna.Framework.Audio.SoundEffect).GetField("_systemState", BindingFlags.NonPublic | BindingFlags.Static);
+            soundState.SetValue(null, Enum.ToObject(soundState.FieldType, 0));
+        }
+
         protected override void Update(GameTime gameTime)
         {
             base.Update(gameTime);
