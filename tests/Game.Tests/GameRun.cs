@@ -53,11 +53,17 @@ namespace Game.Tests
         IEnumerator<bool> script;
         readonly int frameLimit;
 
-        public GameRun(int pads, int frameLimit = 20000)
+        public GameRun(int pads, int frameLimit = 20000, bool antialiasing = false)
         {
             for (int i = 0; i < pads; i++)
                 Pads.Add(new VirtualPad());
+            // Frames as fast as the machine allows; llvmpipe's 4x antialiasing halves that, so
+            // only the start test keeps it.
             IsFixedTimeStep = false;
+            var graphics = (GraphicsDeviceManager)Services.GetService(typeof(IGraphicsDeviceManager));
+            graphics.SynchronizeWithVerticalRetrace = false;
+            if (!antialiasing)
+                graphics.PreparingDeviceSettings += (s, e) => e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount = 0;
             this.frameLimit = frameLimit;
         }
 

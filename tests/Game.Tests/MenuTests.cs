@@ -11,7 +11,7 @@ namespace Game.Tests
         [Fact]
         public void TheProgramStartsOnTheBootScreenWithEveryAssetLoaded()
         {
-            using (GameRun run = new GameRun(0))
+            using (GameRun run = new GameRun(0, antialiasing: true))
             {
                 run.Play(g => g.Wait(30));
                 Assert.Same(run.Core.taskStartup, run.CurrentTask);
