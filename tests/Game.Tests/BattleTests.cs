@@ -49,6 +49,32 @@ namespace Game.Tests
                 foreach (bool f in g.Tap(PadButton.A)) yield return f;
         }
 
+        // Flips that turn the grid into the pattern: as many as the actions left.
+        static List<(int, int)> Solve(int[] grid, int[] pattern, int flips)
+        {
+            if (flips == 0)
+                return grid.SequenceEqual(pattern) ? new List<(int, int)>() : null;
+            for (int cell = 0; cell < 25; cell++)
+            {
+                List<(int, int)> rest = Solve(Flipped(grid, cell % 5, cell / 5), pattern, flips - 1);
+                if (rest != null)
+                {
+                    rest.Insert(0, (cell % 5, cell / 5));
+                    return rest;
+                }
+            }
+            return null;
+        }
+
+        static IEnumerable<bool> MovePointer(GameRun g, int x, int y)
+        {
+            GameObjectActor player = Player(g);
+            while (Int(player, "pointerX") != x)
+                foreach (bool f in g.Tap(Int(player, "pointerX") < x ? PadButton.DPadRight : PadButton.DPadLeft)) yield return f;
+            while (Int(player, "pointerY") != y)
+                foreach (bool f in g.Tap(Int(player, "pointerY") < y ? PadButton.DPadDown : PadButton.DPadUp)) yield return f;
+        }
+
         static void Play(Func<GameRun, IEnumerable<bool>> script)
         {
             using (GameRun run = new GameRun(1))
@@ -102,32 +128,118 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheOpponentsAttackMeetsThePlayersGuardAndNoHitsIsAPerfectGuard()
+        public void LowLifeUnlocksTheSpecialAttacksAndACompletedPatternFiresOne()
         {
-            Play(DefenceTurn);
+            Play(SpecialAttack);
         }
 
-        static IEnumerable<bool> DefenceTurn(GameRun g)
+        static IEnumerable<bool> SpecialAttack(GameRun g)
+        {
+            foreach (bool f in g.ToBattle()) yield return f;
+            Player(g).life = 1500;
+            foreach (bool f in Command(g, 4, "バーストビート", "アイスフレアノクターン", "ハーモニースラッシュ", "グランドクロスシンフォニー")) yield return f;
+            foreach (bool f in WaitFor(g, TaskBattleStatus.LeftSideAttackControl)) yield return f;
+            Assert.Equal(0, Player(g).technical);
+
+            // The grid starts a few flips away from the chosen attack's pattern.
+            int[] pattern = new int[25];
+            g.Core.taskBattle.attack_ID0003S.GetActionMatrix(ref pattern);
+            List<(int, int)> flips = Solve(Grid(Player(g)), pattern, Int(Player(g), "actionTime"));
+            Assert.NotNull(flips);
+            foreach (var (x, y) in flips)
+            {
+                foreach (bool f in MovePointer(g, x, y)) yield return f;
+                foreach (bool f in g.Tap(PadButton.A)) yield return f;
+            }
+            foreach (bool f in WaitFor(g, TaskBattleStatus.LeftSideAttack3)) yield return f;
+            Assert.True(Battle(g).specialAttack);
+            Assert.Same(Battle(g).attack_ID0003S, GameRun.Get(Player(g), "currentAttack"));
+            foreach (bool f in WaitFor(g, TaskBattleStatus.RightSideAttackWait)) yield return f;
+            Assert.True(Opponent(g).life < 10000);
+        }
+
+        [Theory]
+        [InlineData(true, 5, "GAME OVER")]
+        [InlineData(false, 1, "BATTLE LEVEL ... 2")]
+        public void AWonBattleShowsTheScoreAndGoesOnToTheNextLevelUnlessInTrialMode(bool trial, int level, string shown)
+        {
+            Guide.SetTrialModeForTest(trial);
+            try
+            {
+                Play(g => BattleEnd(g, level, shown));
+            }
+            finally
+            {
+                Guide.SetTrialModeForTest(true);
+            }
+        }
+
+        static IEnumerable<bool> BattleEnd(GameRun g, int level, string shown)
         {
             foreach (bool f in g.ToBattle()) yield return f;
             foreach (bool f in Command(g, 0)) yield return f;
             foreach (bool f in WaitFor(g, TaskBattleStatus.LeftSideAttackControl)) yield return f;
+            // Every cell of the opponent's guard is open and one hit ends it.
+            Opponent(g).life = 1;
+            Array.Fill(Grid(Opponent(g)), 1);
+            foreach (bool f in SpendActions(g, TaskBattleStatus.LeftSideAttackControl)) yield return f;
+            foreach (bool f in WaitFor(g, TaskBattleStatus.BattleFinish)) yield return f;
+            foreach (bool f in g.Wait(2)) yield return f;
+            Assert.Equal(0, Opponent(g).life);
+            Assert.Equal(1, Int(Battle(g).battleScore, "win"));
+            int score = Battle(g).battleScore.GetScore();
+            Assert.True(score >= 200000);
+
+            // The score panel shows until A goes on to the battle-level screen.
+            foreach (bool f in g.WaitUntil(() => !Battle(g).cameraManager.CameraMoveCheck())) yield return f;
+            foreach (bool f in g.Tap(PadButton.A)) yield return f;
+            foreach (bool f in g.WaitForTask(g.Core.taskBattleLevel)) yield return f;
+            TaskBattleLevel battleLevel = g.Core.taskBattleLevel;
+            Assert.Equal(level, Int(battleLevel, "battleLevel"));
+            Assert.Equal(score, Int(battleLevel, "battleScore"));
+            Assert.Contains(shown, (List<string>)GameRun.Get(GameRun.Get(battleLevel, "uiText"), "item"));
+        }
+
+        [Theory]
+        [InlineData(0, true)]
+        [InlineData(1, false)]
+        [InlineData(2, false)]
+        [InlineData(3, false)]
+        public void EachOpponentAttacksThePlayersGuard(int level, bool perfectGuard)
+        {
+            Play(g => Defence(g, level, perfectGuard));
+        }
+
+        static IEnumerable<bool> Defence(GameRun g, int level, bool perfectGuard)
+        {
+            foreach (bool f in g.ToBattleLevel()) yield return f;
+            g.Core.taskBattleLevel.SetBattleLevel(level);
+            foreach (bool f in g.Tap(PadButton.A)) yield return f;
+            foreach (bool f in g.WaitForTask(g.Core.taskBattle)) yield return f;
+            Assert.Equal("GameObjectAi_ID000" + level, Opponent(g).GetType().Name);
+            foreach (bool f in Command(g, 0)) yield return f;
+            foreach (bool f in WaitFor(g, TaskBattleStatus.LeftSideAttackControl)) yield return f;
             foreach (bool f in SpendActions(g, TaskBattleStatus.LeftSideAttackControl)) yield return f;
 
-            // The player's grid guards: the opponent hits where both grids are set.
+            // The opponent hits where its grid and the player's guard are both set.
             foreach (bool f in WaitFor(g, TaskBattleStatus.RightSideAttackControl)) yield return f;
             Assert.Equal(10, Grid(Player(g)).Count(cell => cell == 0));
-            Assert.Equal(15, Grid(Opponent(g)).Count(cell => cell == 1));
+            if (perfectGuard)
+                Array.Clear(Grid(Opponent(g)), 0, 25);
             int life = Player(g).life;
-            Array.Clear(Grid(Opponent(g)), 0, 25);
             foreach (bool f in SpendActions(g, TaskBattleStatus.RightSideAttackControl)) yield return f;
+            int hits = Opponent(g).GetAttackHitCount(g.Core, Player(g));
             foreach (bool f in WaitFor(g, TaskBattleStatus.RightSideAttack5)) yield return f;
 
-            Assert.Equal(life, Player(g).life);
-            Assert.Equal(1, Int(Battle(g).battleScore, "perfectGuard"));
             CombinationManager combination = Battle(g).combinationManagerLeftSide;
-            Assert.Equal(0, Int(combination, "hitCount"));
+            Assert.Equal(hits, Int(combination, "hitCount"));
+            Assert.Equal(life - Player(g).life, Int(combination, "totalDamage"));
+            Assert.Equal(hits == 0 ? 1 : 0, Int(Battle(g).battleScore, "perfectGuard"));
+            Assert.Equal(hits == 0, Player(g).life == life);
             Assert.True((bool)GameRun.Get(combination, "disp"));
+
+            // The next turn begins with the player's attack.
+            foreach (bool f in WaitFor(g, TaskBattleStatus.LeftSideAttackCommand)) yield return f;
         }
     }
 }

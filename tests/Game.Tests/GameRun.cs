@@ -76,7 +76,7 @@ namespace Game.Tests
         {
             script = scriptOf(this).GetEnumerator();
             Run();
-            Assert.True(Frame < frameLimit, "the script did not finish in " + frameLimit + " frames");
+            Assert.True(Frame < frameLimit, "the script did not finish in " + frameLimit + " frames: " + CurrentTask + " " + Core.taskBattle.battleStatus);
         }
 
         // MonoGame is made for one game a process: it deletes a GL context only when the next
@@ -147,8 +147,8 @@ namespace Game.Tests
             foreach (bool f in WaitForTask(Core.taskTitle)) yield return f;
         }
 
-        // From the boot screen through the menus into the first battle.
-        public IEnumerable<bool> ToBattle()
+        // From the boot screen through the menus to the battle-level screen.
+        public IEnumerable<bool> ToBattleLevel()
         {
             foreach (bool f in ToTitle()) yield return f;
             foreach (bool f in Tap(PadButton.A)) yield return f;
@@ -158,6 +158,12 @@ namespace Game.Tests
             foreach (bool f in WaitForTask(Core.taskStory)) yield return f;
             foreach (bool f in Tap(PadButton.A)) yield return f;
             foreach (bool f in WaitForTask(Core.taskBattleLevel)) yield return f;
+        }
+
+        // On into the first battle.
+        public IEnumerable<bool> ToBattle()
+        {
+            foreach (bool f in ToBattleLevel()) yield return f;
             foreach (bool f in Tap(PadButton.A)) yield return f;
             foreach (bool f in WaitForTask(Core.taskBattle)) yield return f;
         }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using TormeBex;
 using Xunit;
 
@@ -135,6 +136,46 @@ namespace Game.Tests
                 Assert.Same(run.Core.taskBattle, run.CurrentTask);
                 Assert.IsType<GameObjectAi_ID0000>(run.Core.taskBattle.gameObjectRightSide);
             }
+        }
+    
+        [Fact]
+        public void InTrialModeXOpensTheMarketplaceOnlyForASignedInControllingPlayer()
+        {
+            try
+            {
+                using (GameRun run = new GameRun(1))
+                    run.Play(g => Marketplace(g));
+            }
+            finally
+            {
+                Gamer.SignOutAllForTest();
+            }
+        }
+
+        static IEnumerable<bool> Marketplace(GameRun g)
+        {
+            foreach (bool f in g.ToTitle()) yield return f;
+            UserInterfaceBase list = (UserInterfaceBase)GameRun.Get(g.Core.taskTitle, "uiList");
+            int requests = Guide.MarketplaceRequests;
+
+            // Nobody signed in: X is swallowed and the menu still works.
+            foreach (bool f in g.Tap(PadButton.X)) yield return f;
+            Assert.Equal(requests, Guide.MarketplaceRequests);
+            foreach (bool f in g.Tap(PadButton.DPadDown)) yield return f;
+            Assert.Equal(1, GameRun.Get(list, "select"));
+
+            // Another player signed in is not the controlling one.
+            Gamer.SignInForTest(PlayerIndex.Two);
+            foreach (bool f in g.Tap(PadButton.X)) yield return f;
+            Assert.Equal(requests, Guide.MarketplaceRequests);
+
+            Gamer.SignInForTest(PlayerIndex.One);
+            foreach (bool f in g.Tap(PadButton.X)) yield return f;
+            Assert.Equal(requests + 1, Guide.MarketplaceRequests);
+            Assert.Equal(PlayerIndex.One, Guide.MarketplacePlayer);
+            Assert.True(Guide.IsTrialMode);
+            Assert.Equal(1, GameRun.Get(list, "select"));
+            Assert.Same(g.Core.taskTitle, g.CurrentTask);
         }
     }
 }
