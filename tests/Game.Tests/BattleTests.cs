@@ -158,6 +158,21 @@ namespace Game.Tests
             Assert.True(Opponent(g).life < 10000);
         }
 
+        [Fact]
+        public void EachSpecialAttackMatchesOnlyItsOwnCompletedPattern()
+        {
+            AttackBase[] specials = { new Attack_ID0000S(), new Attack_ID0001S(), new Attack_ID0002S(), new Attack_ID0003S() };
+            foreach (AttackBase special in specials)
+            {
+                int[] grid = new int[25];
+                special.GetActionMatrix(ref grid);
+                Assert.True(special.CheckActionMatrix(ref grid));
+                Assert.Single(specials, other => other.CheckActionMatrix(ref grid));
+                grid[12] ^= 1;
+                Assert.False(special.CheckActionMatrix(ref grid));
+            }
+        }
+
         [Theory]
         [InlineData(true, 5, "GAME OVER")]
         [InlineData(false, 1, "BATTLE LEVEL ... 2")]
