@@ -19,6 +19,10 @@ namespace TormeBex
         private Vector3 damageEffectScaleFrom = new Vector3(48.0f, 0.0f, 0.0f);
         private Vector3 damageEffectScaleTo = new Vector3(0.0f, 128.0f, 0.0f);
 
+        // ダメージ幅(Attack_ID0002Nが変える)
+        protected int damageMin = 75;
+        protected int damageMax = 125;
+
         public Attack_ID0001N()
         {
             name = null;
@@ -94,7 +98,7 @@ namespace TormeBex
             else if (frameCnt < frame - 120 && frameCnt % 10 == 0)
             {
                 //ダメージ
-                int damageValue = Damage(gameCore, gameObjectAttackFrom, gameObjectAttackTo, 75, 125);
+                int damageValue = Damage(gameCore, gameObjectAttackFrom, gameObjectAttackTo, damageMin, damageMax);
                 DamageEffect(gameCore, gameObjectAttackTo);
                 gameObjectAttackTo.PostureRequest(ActorDrawPosture.Damage);
                 gameObjectAttackTo.VibrationRequest(15);

@@ -57,6 +57,12 @@ namespace TormeBex
 		/// ダメージエフェクトの目標サイズ
 		/// </summary>
 		private Vector3 damageEffectScaleTo = new Vector3(0f, 128f, 0f);
+
+		/// <summary>
+		/// ダメージ幅(Attack_ID0003Nが変える)
+		/// </summary>
+		protected int damageMin = 350;
+		protected int damageMax = 550;
 		
 		public Attack_ID0004N() : base()
 		{	
@@ -141,7 +147,7 @@ namespace TormeBex
 			}
 			else if ((this.frameCnt < (this.frame - 120)) && ((this.frameCnt % 10) == 0))
 			{
-				Damage(gameCore, gameObjectAttackFrom, gameObjectAttackTo, 350, 550);
+				Damage(gameCore, gameObjectAttackFrom, gameObjectAttackTo, this.damageMin, this.damageMax);
 				DamageEffect(gameCore, gameObjectAttackTo);
 				gameObjectAttackTo.PostureRequest(ActorDrawPosture.Damage);
 				gameObjectAttackTo.VibrationRequest(15);

@@ -216,16 +216,16 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(0, true)]
-        [InlineData(1, false)]
-        [InlineData(2, false)]
-        [InlineData(3, false)]
-        public void EachOpponentAttacksThePlayersGuard(int level, bool perfectGuard)
+        [InlineData(0, true, 75, 125)]
+        [InlineData(1, false, 165, 265)]
+        [InlineData(2, false, 260, 410)]
+        [InlineData(3, false, 350, 550)]
+        public void EachOpponentAttacksThePlayersGuard(int level, bool perfectGuard, int min, int max)
         {
-            Play(g => Defence(g, level, perfectGuard));
+            Play(g => Defence(g, level, perfectGuard, min, max));
         }
 
-        static IEnumerable<bool> Defence(GameRun g, int level, bool perfectGuard)
+        static IEnumerable<bool> Defence(GameRun g, int level, bool perfectGuard, int min, int max)
         {
             foreach (bool f in g.ToBattleLevel()) yield return f;
             g.Core.taskBattleLevel.SetBattleLevel(level);
@@ -251,6 +251,7 @@ namespace Game.Tests
             Assert.Equal(life - Player(g).life, Int(combination, "totalDamage"));
             Assert.Equal(hits == 0 ? 1 : 0, Int(Battle(g).battleScore, "perfectGuard"));
             Assert.Equal(hits == 0, Player(g).life == life);
+            Assert.InRange(life - Player(g).life, hits * min, hits * max);
             Assert.True((bool)GameRun.Get(combination, "disp"));
 
             // The next turn begins with the player's attack.
