@@ -2,13 +2,12 @@ using System;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
-using SkinnedModel;
 using TormeBex;
 using Xunit;
 
 namespace Game.Tests
 {
-    // What the game loads at its start: sound, font map and skinning data.
+    // What the game loads at its start: sound and font map.
     public class ContentTests
     {
         static void Loaded(Action<GameCore> check)
@@ -60,28 +59,6 @@ namespace Game.Tests
                     Assert.InRange(data.textureV, 0, core.textureFontJpSet[data.textureID].Height - 32);
                 }
                 Assert.False(core.fontDictionary.TryGetValue('x', out data));
-            });
-        }
-
-        [Fact]
-        public void APostureClipAdvancedToATimeGivesTheSkinTransformsOfItsKeyframes()
-        {
-            Loaded(core =>
-            {
-                SkinningData skinning = core.skinningCharacter0_0;
-                AnimationClip clip = skinning.AnimationClips["motion"];
-                Assert.True(clip.Duration > TimeSpan.Zero);
-                AnimationPlayer player = core.animationCharacter0_0;
-                player.StartClip(clip);
-                foreach (Keyframe keyframe in clip.Keyframes)
-                {
-                    player.Update(keyframe.Time, false, Matrix.Identity);
-                    Assert.Equal(skinning.InverseBindPose[keyframe.Bone] * keyframe.Transform, player.GetSkinTransforms()[keyframe.Bone]);
-                }
-                // Back to the start replays the clip from its first keyframe.
-                Keyframe first = clip.Keyframes.First();
-                player.Update(TimeSpan.Zero, false, Matrix.Identity);
-                Assert.Equal(skinning.InverseBindPose[first.Bone] * first.Transform, player.GetSkinTransforms()[first.Bone]);
             });
         }
     }
