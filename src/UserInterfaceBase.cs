@@ -172,5 +172,56 @@ namespace TormeBex
 				}
 			}
 		}
+
+		/// <summary>
+		/// 1行の文字表示 (UserInterfaceList と UserInterfaceText の行)
+		/// </summary>
+		/// <param name="graphics"></param>
+		/// <param name="content"></param>
+		/// <param name="gameCore"></param>
+		/// <param name="fontDictionary">true なら日本語フォント、false なら ASCII フォント</param>
+		/// <param name="x"></param>
+		/// <param name="y"></param>
+		/// <param name="text"></param>
+		protected void DrawLine(GraphicsDeviceManager graphics, ContentManager content, GameCore gameCore, bool fontDictionary, int x, int y, string text)
+		{
+			if (!fontDictionary)
+			{
+				gameCore.drawManager.DrawText
+				(
+					graphics,
+					content,
+					gameCore.effectSprite2D,
+					gameCore.textureFont,
+					x,
+					y,
+					20,
+					32,
+					-4,
+					Color.White,
+					Color.White,
+					text
+				);
+			}
+			else
+			{
+				gameCore.drawManager.DrawText
+				(
+					graphics,
+					content,
+					gameCore.effectSprite2D,
+					gameCore.textureFontJpSet,
+					gameCore.fontDictionary,
+					x,
+					y,
+					32,
+					32,
+					0,
+					Color.White,
+					Color.White,
+					text
+				);
+			}
+		}
 	}
 }

@@ -150,43 +150,7 @@ namespace TormeBex
 				}
 
 				//表示
-				if (this.textMode == UserInterfaceList.TextMode.Normal)
-				{
-					gameCore.drawManager.DrawText
-					(
-						graphics,
-						content,
-						gameCore.effectSprite2D,
-						gameCore.textureFont,
-						x,
-						y,
-						20,
-						32,
-						-4,
-						Color.White,
-						Color.White,
-						item[i]
-					);
-				}
-				else if (this.textMode == UserInterfaceList.TextMode.FontDictionary)
-				{
-					gameCore.drawManager.DrawText
-					(
-						graphics,
-						content,
-						gameCore.effectSprite2D,
-						gameCore.textureFontJpSet,
-						gameCore.fontDictionary,
-						x,
-						y,
-						32,
-						32,
-						0,
-						Color.White,
-						Color.White,
-						item[i]
-					);
-				}
+				this.DrawLine(graphics, content, gameCore, this.textMode == UserInterfaceList.TextMode.FontDictionary, x, y, item[i]);
 
 				//次の位置
 				y += (32 + 4);

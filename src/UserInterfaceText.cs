@@ -69,43 +69,7 @@ namespace TormeBex
 			int y = this.top + 20 + 2;
 			for (int i = 0; i < this.item.Count; i++)
 			{
-				if (this.textMode == UserInterfaceText.TextMode.Normal)
-				{
-					gameCore.drawManager.DrawText
-					(
-						graphics,
-						content,
-						gameCore.effectSprite2D,
-						gameCore.textureFont,
-						x,
-						y,
-						20,
-						32,
-						-4,
-						Color.White,
-						Color.White,
-						item[i]
-					);
-				}
-				else if (this.textMode == UserInterfaceText.TextMode.FontDictionary)
-				{
-					gameCore.drawManager.DrawText
-					(
-						graphics,
-						content,
-						gameCore.effectSprite2D,
-						gameCore.textureFontJpSet,
-						gameCore.fontDictionary,
-						x,
-						y,
-						32,
-						32,
-						0,
-						Color.White,
-						Color.White,
-						item[i]
-					);
-				}
+				this.DrawLine(graphics, content, gameCore, this.textMode == UserInterfaceText.TextMode.FontDictionary, x, y, item[i]);
 
 				//次の位置
 				y += (32 + 4);
