@@ -667,6 +667,7 @@ namespace TormeBex
             {
                 audioEngine.Dispose();
                 waveBank.Dispose();
+                audioBank.Dispose();
                 soundBank.Dispose();
             }
         }

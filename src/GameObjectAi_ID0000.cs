@@ -101,9 +101,9 @@ namespace TormeBex
                 cont = false;
                 do
                 {
-                    // Picks from 0 to 23, so cell 24 is never chosen; attackNum must stay at 24 or
-                    // less or this loop never ends.
-                    val3 = gameCore.random.Next(0, 24);
+                    // Picks from 0 to 24; attackNum must stay at 25 or less or this loop never
+                    // ends.
+                    val3 = gameCore.random.Next(0, 25);
                     // Redraws until an unflipped cell is hit, so no cell is counted twice.
                     if (actionMatrix[val3] == val2)
                     {

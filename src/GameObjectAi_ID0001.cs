@@ -101,13 +101,12 @@ public class GameObjectAi_ID0001 : GameObjectActor {
 			actionMatrix[no] = falseNo;
 		}
 
-		// The retry loop ends only while enough unflipped slots remain among indices 0 to 23, so
-		// num must not exceed 24.
+		// The retry loop ends only while enough unflipped slots remain among indices 0 to 24, so
+		// num must not exceed 25.
 		for (cnt = 0; cnt < num; cnt ++) {
 		    tureFlag = false;
 			do {
-			    // The exclusive upper bound leaves slot 24 at falseNo.
-			    target = gameCore.random.Next(0, 24);
+			    target = gameCore.random.Next(0, 25);
 				if (actionMatrix[target] == falseNo) {
 					actionMatrix[target] = tureNo;
 					tureFlag = true;

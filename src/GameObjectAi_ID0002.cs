@@ -99,19 +99,18 @@ public class GameObjectAi_ID0002 : GameObjectActor {
 			num = 10;
 		}
 
-		// Every slot of actionMatrix is filled first, but only indices 0 to 23 are ever drawn
-		// below.
+		// Every slot of actionMatrix is filled first; any of them can be drawn below.
 		for (no = 0; no < actionMatrix.Length; no ++) {
 			actionMatrix[no] = falseNo;
 		}
 
 		// Each pass keeps retrying until it finds a slot not yet flipped, so num must stay at or
-		// below 24 or the loop never ends.
+		// below 25 or the loop never ends.
 		for (cnt = 0; cnt < num; cnt ++) {
 		    tureFlag = false;
 			do {
-			    // Next(0, 24) gives 0 to 23; index 24 keeps its falseNo value.
-			    target = gameCore.random.Next(0, 24);
+			    // Next(0, 25) gives 0 to 24.
+			    target = gameCore.random.Next(0, 25);
 				if (actionMatrix[target] == falseNo) {
 					actionMatrix[target] = tureNo;
 					tureFlag = true;

@@ -97,9 +97,8 @@ namespace TormeBex
 				setEnable = false;
 				do
 				{
-					// The upper bound of Next is exclusive, so indexes 0 to 23 are picked and the
-					// last cell keeps bitPattern.
-					int index = gameCore.random.Next(0, 24);
+					// The upper bound of Next is exclusive, so indexes 0 to 24 are picked.
+					int index = gameCore.random.Next(0, 25);
 					// It retries until it finds a cell that has not been set yet, so each pass
 					// sets a new cell. loopCount must stay below the number of cells that can be
 					// picked, or this loop never ends.

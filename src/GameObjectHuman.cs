@@ -171,9 +171,9 @@ namespace TormeBex
 				bool set = false;
 				do
 				{
-					// The upper bound 24 is excluded, so cell 24, the bottom-right corner, is
-					// never chosen. The retry loop ensures 10 separate cells get flipped.
-					index = gameCore.random.Next(0, 24);
+					// Any of the 25 cells can be chosen. The retry loop ensures 10 separate cells
+					// get flipped.
+					index = gameCore.random.Next(0, 25);
 					if (this.actionMatrix[index] == param1)
 					{
 						this.actionMatrix[index] = param0;

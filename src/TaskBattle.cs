@@ -977,10 +977,12 @@ namespace TormeBex
 								// バトルのステータスを変更する
 								SetBattleStatus(TaskBattleStatus.BattleFinish);
 							}
-
-							// フレームが終了フレームに達したかで分岐する
-							frameCnt++;
-							isExit = true;
+							else
+							{
+								// フレームが終了フレームに達したかで分岐する
+								frameCnt++;
+								isExit = true;
+							}
 						}
 						break;
 

@@ -38,7 +38,7 @@ namespace TormeBex
 
 		public void Draw(GraphicsDeviceManager  graphics, ContentManager content, GameCore gameCore)
 		{
-			if (telop == null)
+			if (string.IsNullOrEmpty(telop))
 			{
 				return;
 			}
@@ -50,7 +50,6 @@ namespace TormeBex
 			{
 				gameCore.drawManager.DrawText(graphics, content, gameCore.effectSprite2D, gameCore.textureFontJpSet, gameCore.fontDictionary, x, 40, 32, 32, 0, Color.White, Color.White, telop);
 				// The string is repeated back to back until the 1280-pixel-wide band is filled.
-				// With an empty string x never grows, so the loop cannot end.
 				x = x + telop.Length * 32;
 			}
 			while (x < 1280);
