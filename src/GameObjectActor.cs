@@ -44,22 +44,17 @@ namespace TormeBex
         /// </summary>
         public GameObjectActor(GameCore gameCore, string name, ActorPosition actorPosition)
         {
-            int num4;
-            num4 = 0;
-            while (num4 < this.actionMatrix.Length)
+            for (int i = 0; i < this.actionMatrix.Length; i++)
             {
-                this.actionMatrix[num4] = 0;
-                num4++;
+                this.actionMatrix[i] = 0;
             }
-            num4 = 0;
-            while (num4 < this.reversePattern.Length)
+            for (int i = 0; i < this.reversePattern.Length; i++)
             {
-                this.reversePattern[num4] = 0;
-                num4++;
+                this.reversePattern[i] = 0;
             }
             this.name = name;
             this.actorPosition = actorPosition;
-            this.position.X = (actorPosition == 0) ? -200f : 200f;
+            this.position.X = (actorPosition == ActorPosition.Left) ? -200f : 200f;
             this.position.Y = 0f;
             this.position.Z = 0f;
             this.rotation.X = 0f;
@@ -87,7 +82,7 @@ namespace TormeBex
             this.uiList.SetStatus(UserInterfaceStatus.None);
             // The list is created hidden (status None) and registered with the battle's interface
             // list, so the battle task draws and updates it.
-            this.uiList.SetRect(0x80, 0x19e, 0x248, 0x232);
+            this.uiList.SetRect(128, 414, 584, 562);
             this.uiList.SetTextMode(UserInterfaceList.TextMode.FontDictionary);
             gameCore.taskBattle.userinterfaceList.Add(this.uiList);
             this.matrixShadowScale = Matrix.CreateScale(new Vector3(50f, 1f, 50f));
@@ -100,7 +95,7 @@ namespace TormeBex
 
         public abstract void CommandInitialize(GameCore gameCore);
 
-        public abstract void Voice(GameCore gameCore, ActorVoice voideType);
+        public abstract void Voice(GameCore gameCore, ActorVoice voiceType);
 
         public override bool CollisionCheck(GameObjectBase gameObject)
         {
@@ -161,23 +156,23 @@ namespace TormeBex
             {
                 // Normalised clip time in the range 0 to 1. For example, frame 30 of 120 gives
                 // 0.25.
-                time = ((float) this.actorDraw.postureFrameCnt) / ((float) this.actorDraw.postureFrame);
+                time = ((float) this.actorDraw.postureFrameCnt) / this.actorDraw.postureFrame;
             }
             // Only the player of the current posture is advanced. Time is set absolutely from the
             // frame counter, not by adding elapsed time.
-            this.animationPlayer[(int) this.actorDraw.posture].Update(TimeSpan.FromMilliseconds((double) (time * this.animationClip.Duration.TotalMilliseconds)), false, Matrix.Identity);
-            float num2 = 0f;
+            this.animationPlayer[(int) this.actorDraw.posture].Update(TimeSpan.FromMilliseconds(time * this.animationClip.Duration.TotalMilliseconds), false, Matrix.Identity);
+            float unshakenX = 0f;
             bool vibration = this.actorDraw.vibration;
             if (this.actorDraw.move)
             {
                 // Cosine ease-in/ease-out from 0 to 1: (cos(180 + 180p) + 1) / 2. At p = 0 it is
                 // 0, at p = 0.5 it is 0.5, at p = 1 it is 1. moveFrame must not be 0 here.
-                float degrees = (((float) this.actorDraw.moveFrameCnt) / ((float) this.actorDraw.moveFrame)) * 180f;
+                float degrees = (((float) this.actorDraw.moveFrameCnt) / this.actorDraw.moveFrame) * 180f;
                 degrees += 180f;
-                float num3 = (((float) Math.Cos((double) MathHelper.ToRadians(degrees))) + 1f) / 2f;
-                this.position.X = (((this.actorDraw.positionTo.X - this.actorDraw.positionFrom.X) * num3) + this.actorDraw.positionFrom.X);
-                this.position.Y = (((this.actorDraw.positionTo.Y - this.actorDraw.positionFrom.Y) * num3) + this.actorDraw.positionFrom.Y);
-                this.position.Z = (((this.actorDraw.positionTo.Z - this.actorDraw.positionFrom.Z) * num3) + this.actorDraw.positionFrom.Z);
+                float ease = (((float) Math.Cos(MathHelper.ToRadians(degrees))) + 1f) / 2f;
+                this.position.X = (((this.actorDraw.positionTo.X - this.actorDraw.positionFrom.X) * ease) + this.actorDraw.positionFrom.X);
+                this.position.Y = (((this.actorDraw.positionTo.Y - this.actorDraw.positionFrom.Y) * ease) + this.actorDraw.positionFrom.Y);
+                this.position.Z = (((this.actorDraw.positionTo.Z - this.actorDraw.positionFrom.Z) * ease) + this.actorDraw.positionFrom.Z);
                 if (this.actorDraw.moveFrame == this.actorDraw.moveFrameCnt)
                 {
                     this.actorDraw.move = false;
@@ -204,7 +199,7 @@ namespace TormeBex
                 }
                 // The unshaken X is saved so the offset reaches only the model's world matrix. The
                 // shadow and the logical position use the saved value.
-                num2 = this.position.X;
+                unshakenX = this.position.X;
                 this.position.X += this.actorDraw.vibrationOffset.X;
                 this.actorDraw.vibrationFrameCnt++;
                 if (this.actorDraw.vibrationFrameCnt == this.actorDraw.vibrationFrame)
@@ -216,7 +211,7 @@ namespace TormeBex
             // The restore also runs on the shake's last frame, so no offset is left behind.
             if (vibration)
             {
-                this.position.X = num2;
+                this.position.X = unshakenX;
             }
             // The shadow is a 50x50 flat plane placed at the actor's position.
             this.matrixShadowTranslation = Matrix.CreateTranslation(this.position);
@@ -233,6 +228,7 @@ namespace TormeBex
             Matrix[] skinTransforms;
             Texture2D shadowCircle;
             Effect effectShadow;
+            Effect effectMotionSprite;
             TaskBattleStatus battleStatus = gameCore.taskBattle.battleStatus;
             if ((battleStatus == TaskBattleStatus.LeftSideAttackControl) || (battleStatus == TaskBattleStatus.RightSideAttackControl))
             {
@@ -256,20 +252,20 @@ namespace TormeBex
             // Bone transforms come from the player of the current posture, which must have been
             // started by PostureRequest.
             skinTransforms = this.animationPlayer[(int) this.actorDraw.posture].GetSkinTransforms();
-            effectShadow = gameCore.effectMotionSprite;
-            effectShadow.Parameters["matWorld"].SetValue(this.matrixWorld);
-            effectShadow.Parameters["matView"].SetValue(gameCore.taskBattle.matrixView);
-            effectShadow.Parameters["matProjection"].SetValue(gameCore.taskBattle.matrixProjection);
-            effectShadow.Parameters["matBones"].SetValue(skinTransforms);
+            effectMotionSprite = gameCore.effectMotionSprite;
+            effectMotionSprite.Parameters["matWorld"].SetValue(this.matrixWorld);
+            effectMotionSprite.Parameters["matView"].SetValue(gameCore.taskBattle.matrixView);
+            effectMotionSprite.Parameters["matProjection"].SetValue(gameCore.taskBattle.matrixProjection);
+            effectMotionSprite.Parameters["matBones"].SetValue(skinTransforms);
             if ((battleStatus == TaskBattleStatus.LeftSideAttackControl) || (battleStatus == TaskBattleStatus.RightSideAttackControl))
             {
-                effectShadow.Parameters["renderColor"].SetValue(this.drawTransparent);
+                effectMotionSprite.Parameters["renderColor"].SetValue(this.drawTransparent);
             }
             else
             {
-                effectShadow.Parameters["renderColor"].SetValue(Vector4.One);
+                effectMotionSprite.Parameters["renderColor"].SetValue(Vector4.One);
             }
-            effectShadow.CurrentTechnique = effectShadow.Techniques["MotionSpriteTechnique"];
+            effectMotionSprite.CurrentTechnique = effectMotionSprite.Techniques["MotionSpriteTechnique"];
             gameCore.drawManager.DrawModel(graphics, content, this.model[(int) this.actorDraw.posture], this.materialSet[(int) this.actorDraw.posture]);
         }
 
@@ -279,14 +275,13 @@ namespace TormeBex
         /// </summary>
         private void DrawActionMatrix(GraphicsDeviceManager graphics, ContentManager content, GameCore gameCore)
         {
-            int num = 0;
-            while (num < 0x19)
+            for (int i = 0; i < this.actionMatrix.Length; i++)
             {
-                int num2;
-                int num3;
+                int offsetX;
+                int offsetZ;
                 Effect effectTextureMap = gameCore.effectTextureMap;
                 Texture2D texture = null;
-                if (this.actionMatrix[num] == 0)
+                if (this.actionMatrix[i] == 0)
                 {
                     texture = gameCore.textureActionmatrixDefence;
                 }
@@ -297,12 +292,12 @@ namespace TormeBex
                 // Index to cell: column = i % 5 and row = i / 5, centred on cell 2. Each cell is
                 // 50 units. Index 0 lands at position - (100, 0, 100), index 12 at the actor, and
                 // index 24 at position + (100, 0, 100).
-                num2 = -((num % 5) - 2);
-                num3 = -((num / 5) - 2);
-                this.actionmatrixPosition.X = this.position.X - (num2 * 50);
+                offsetX = -((i % 5) - 2);
+                offsetZ = -((i / 5) - 2);
+                this.actionmatrixPosition.X = this.position.X - (offsetX * 50);
                 // Y = 1 lifts the tiles just above the ground plane.
                 this.actionmatrixPosition.Y = 1f;
-                this.actionmatrixPosition.Z = this.position.Z - (num3 * 50);
+                this.actionmatrixPosition.Z = this.position.Z - (offsetZ * 50);
                 Matrix matWorld = Matrix.CreateScale(25f) * Matrix.CreateTranslation(this.actionmatrixPosition);
                 effectTextureMap.Parameters["matWorld"].SetValue(matWorld);
                 effectTextureMap.Parameters["matView"].SetValue(gameCore.taskBattle.matrixView);
@@ -310,7 +305,6 @@ namespace TormeBex
                 effectTextureMap.Parameters["tex0_Tex"].SetValue(texture);
                 effectTextureMap.Parameters["renderColor"].SetValue(Vector4.One);
                 gameCore.drawManager.DrawModel(graphics, content, gameCore.effectTextureMap, gameCore.modelPlaneXZ);
-                num++;
             }
         }
 
@@ -323,18 +317,18 @@ namespace TormeBex
             Vector3 position = new Vector3();
             if (this.pointerDisp)
             {
-                int num = 0;
+                int patternIndex = 0;
                 for (int i = this.pointerY - 1; i <= (this.pointerY + 1); i++)
                 {
                     for (int j = this.pointerX - 1; j <= (this.pointerX + 1); j++)
                     {
                         if (((0 <= j) && (j <= 4)) && ((0 <= i) && (i <= 4)))
                         {
-                            int num4 = -(j - 2);
-                            int num5 = -(i - 2);
-                            position.X = this.position.X - (num4 * 50);
+                            int offsetX = -(j - 2);
+                            int offsetZ = -(i - 2);
+                            position.X = this.position.X - (offsetX * 50);
                             position.Y = 1f;
-                            position.Z = this.position.Z - (num5 * 50);
+                            position.Z = this.position.Z - (offsetZ * 50);
                             Matrix matWorld = Matrix.CreateScale(25f) * Matrix.CreateTranslation(position);
                             Effect effectTextureMap = gameCore.effectTextureMap;
                             effectTextureMap.Parameters["matWorld"].SetValue(matWorld);
@@ -342,14 +336,14 @@ namespace TormeBex
                             effectTextureMap.Parameters["matProjection"].SetValue(gameCore.taskBattle.matrixProjection);
                             effectTextureMap.Parameters["tex0_Tex"].SetValue(gameCore.textureActionmatrixPointer);
                             effectTextureMap.Parameters["renderColor"].SetValue(Vector4.One);
-                            if (this.reversePattern[num] == 1)
+                            if (this.reversePattern[patternIndex] == 1)
                             {
                                 gameCore.drawManager.DrawModel(graphics, content, gameCore.effectTextureMap, gameCore.modelPlaneXZ);
                             }
                         }
                         // The pattern index advances even for cells outside the grid, so the 3x3
                         // pattern stays aligned when the pointer sits on an edge.
-                        num++;
+                        patternIndex++;
                     }
                 }
             }
@@ -361,7 +355,7 @@ namespace TormeBex
         /// </summary>
         private void CalculateMatrix(GameCore gameCore)
         {
-            if (this.actorPosition == 0)
+            if (this.actorPosition == ActorPosition.Left)
             {
                 this.rotation.Y = 180f;
                 this.scale.Z = 1f;
@@ -371,8 +365,8 @@ namespace TormeBex
                 this.rotation.Y = 0f;
                 this.scale.Z = -1f;
             }
-            Matrix its = Matrix.CreateScale(this.scale) * Matrix.CreateRotationY(MathHelper.ToRadians(this.rotation.Y)) * Matrix.CreateRotationX(MathHelper.ToRadians(this.rotation.X)) * Matrix.CreateRotationZ(MathHelper.ToRadians(this.rotation.Z));
-            this.matrixWorld = its * gameCore.taskBattle.matrixViewInverse * Matrix.CreateTranslation(this.position);
+            Matrix scaleRotation = Matrix.CreateScale(this.scale) * Matrix.CreateRotationY(MathHelper.ToRadians(this.rotation.Y)) * Matrix.CreateRotationX(MathHelper.ToRadians(this.rotation.X)) * Matrix.CreateRotationZ(MathHelper.ToRadians(this.rotation.Z));
+            this.matrixWorld = scaleRotation * gameCore.taskBattle.matrixViewInverse * Matrix.CreateTranslation(this.position);
         }
 
         /// <summary>
@@ -423,20 +417,16 @@ namespace TormeBex
         /// </summary>
         public void ActionMatrixReverse(int x, int y)
         {
-            int num3;
-            int num4;
-            int num5;
-            int num = 0;
-            for (num3 = y - 1; num3 <= (y + 1); num3++)
+            int patternIndex = 0;
+            for (int row = y - 1; row <= (y + 1); row++)
             {
-                for (num4 = x - 1; num4 <= (x + 1); num4++)
+                for (int column = x - 1; column <= (x + 1); column++)
                 {
-                    if ((((0 <= num4) && (num4 <= 4)) && ((0 <= num3) && (num3 <= 4))) && (this.reversePattern[num] == 1))
+                    if ((((0 <= column) && (column <= 4)) && ((0 <= row) && (row <= 4))) && (this.reversePattern[patternIndex] == 1))
                     {
-                        num5 = num4 + (num3 * 5);
-                        this.actionMatrix[num5] ^= 1;
+                        this.actionMatrix[column + (row * 5)] ^= 1;
                     }
-                    num++;
+                    patternIndex++;
                 }
             }
         }
@@ -447,15 +437,15 @@ namespace TormeBex
         /// </summary>
         public int GetAttackHitCount(GameCore gameCore, GameObjectActor gameObjectAttackTo)
         {
-            int num = 0;
-            for (int i = 0; i < 0x19; i++)
+            int hitCount = 0;
+            for (int i = 0; i < this.actionMatrix.Length; i++)
             {
                 if ((this.actionMatrix[i] == 1) && (gameObjectAttackTo.actionMatrix[i] == 1))
                 {
-                    num++;
+                    hitCount++;
                 }
             }
-            return num;
+            return hitCount;
         }
 
         /// <summary>
@@ -464,13 +454,13 @@ namespace TormeBex
         /// </summary>
         public bool AttackInitialize(GameCore gameCore, GameObjectActor gameObjectAttackTo)
         {
-            bool flag = false;
+            bool special = false;
             for (int i = 0; i < this.specialAttack.Length; i++)
             {
                 if ((this.specialAttack[i] != null) && this.specialAttack[i].CheckActionMatrix(ref this.actionMatrix))
                 {
                     this.currentAttack = this.specialAttack[i];
-                    flag = true;
+                    special = true;
                     break;
                 }
             }
@@ -481,7 +471,7 @@ namespace TormeBex
                 this.currentAttack = this.normalAttack;
             }
             this.currentAttack.AttackInitialize(gameCore, this, gameObjectAttackTo);
-            return flag;
+            return special;
         }
 
         public void AttackEffect(GameCore gameCore)
@@ -493,38 +483,38 @@ namespace TormeBex
         {
             // Once the attack reports that it has finished, it is cleared so the next
             // AttackInitialize chooses again.
-            bool flag = this.currentAttack.Attack(gameCore, this, gameObjectAttackTo);
-            if (flag)
+            bool finished = this.currentAttack.Attack(gameCore, this, gameObjectAttackTo);
+            if (finished)
             {
                 this.currentAttack = null;
             }
-            return flag;
+            return finished;
         }
 
         public virtual void DrawInterface(GraphicsDeviceManager graphics, ContentManager content, GameCore gameCore, TaskBattleStatus battleStatus)
         {
-            if (this.actorPosition == 0)
+            if (this.actorPosition == ActorPosition.Left)
             {
                 // The gauge fill is life / 10000; for example, 5000 gives 0.5. The text shows life
                 // padded to five digits, such as "HP 05000/10000".
-                gameCore.drawManager.DrawGauge(graphics, content, gameCore.effectColor, 0x48, 0x288, 0x200, 0x10, ((float) this.life) / 10000f, Color.Red, Color.DarkRed, Color.White, Color.Gray, GaugeAttribute.Left);
-                gameCore.drawManager.DrawText(graphics, content, gameCore.effectSprite2D, gameCore.textureFont, 0x48, 0x260, 0x14, 0x20, -4, Color.White, Color.White, "HP " + this.life.ToString("D5") + "/10000");
-                gameCore.drawManager.DrawText(graphics, content, gameCore.effectSprite2D, gameCore.textureFontJpSet, gameCore.fontDictionary, 0x48, 0x238, 0x20, 0x20, 0, Color.White, Color.White, this.name);
+                gameCore.drawManager.DrawGauge(graphics, content, gameCore.effectColor, 72, 648, 512, 16, this.life / 10000f, Color.Red, Color.DarkRed, Color.White, Color.Gray, GaugeAttribute.Left);
+                gameCore.drawManager.DrawText(graphics, content, gameCore.effectSprite2D, gameCore.textureFont, 72, 608, 20, 32, -4, Color.White, Color.White, "HP " + this.life.ToString("D5") + "/10000");
+                gameCore.drawManager.DrawText(graphics, content, gameCore.effectSprite2D, gameCore.textureFontJpSet, gameCore.fontDictionary, 72, 568, 32, 32, 0, Color.White, Color.White, this.name);
             }
             else
             {
-                gameCore.drawManager.DrawGauge(graphics, content, gameCore.effectColor, 0x2b8, 0x288, 0x200, 0x10, ((float) this.life) / 10000f, Color.Red, Color.DarkRed, Color.White, Color.Gray, GaugeAttribute.Right);
-                gameCore.drawManager.DrawText(graphics, content, gameCore.effectSprite2D, gameCore.textureFont, 0x3d8, 0x260, 0x14, 0x20, -4, Color.White, Color.White, "HP " + this.life.ToString("D5") + "/10000");
-                // The right-side name is right-aligned to x = 1208 (0x4B8) using 32 pixels per
+                gameCore.drawManager.DrawGauge(graphics, content, gameCore.effectColor, 696, 648, 512, 16, this.life / 10000f, Color.Red, Color.DarkRed, Color.White, Color.Gray, GaugeAttribute.Right);
+                gameCore.drawManager.DrawText(graphics, content, gameCore.effectSprite2D, gameCore.textureFont, 984, 608, 20, 32, -4, Color.White, Color.White, "HP " + this.life.ToString("D5") + "/10000");
+                // The right-side name is right-aligned to x = 1208 using 32 pixels per
                 // character. A 4-character name starts at x = 1080.
-                gameCore.drawManager.DrawText(graphics, content, gameCore.effectSprite2D, gameCore.textureFontJpSet, gameCore.fontDictionary, 0x4b8 - (this.name.Length * 0x20), 0x238, 0x20, 0x20, 0, Color.White, Color.White, this.name);
+                gameCore.drawManager.DrawText(graphics, content, gameCore.effectSprite2D, gameCore.textureFontJpSet, gameCore.fontDictionary, 1208 - (this.name.Length * 32), 568, 32, 32, 0, Color.White, Color.White, this.name);
             }
             // The banner shows only while the current attack has a name.
             if ((this.currentAttack != null) && (this.currentAttack.name != null))
             {
-                gameCore.drawManager.DrawText(graphics, content, gameCore.effectSprite2D, gameCore.textureFont, 0x210, 40, 0x14, 0x20, -4, Color.White, Color.White, "SPECIAL ATTACK");
+                gameCore.drawManager.DrawText(graphics, content, gameCore.effectSprite2D, gameCore.textureFont, 528, 40, 20, 32, -4, Color.White, Color.White, "SPECIAL ATTACK");
                 // The attack name is centred on x = 640 at 32 pixels per character.
-                gameCore.drawManager.DrawText(graphics, content, gameCore.effectSprite2D, gameCore.textureFontJpSet, gameCore.fontDictionary, 640 - ((this.currentAttack.name.Length * 0x20) / 2), 80, 0x20, 0x20, 0, Color.White, Color.White, this.currentAttack.name);
+                gameCore.drawManager.DrawText(graphics, content, gameCore.effectSprite2D, gameCore.textureFontJpSet, gameCore.fontDictionary, 640 - ((this.currentAttack.name.Length * 32) / 2), 80, 32, 32, 0, Color.White, Color.White, this.currentAttack.name);
             }
         }
 
@@ -537,25 +527,25 @@ namespace TormeBex
         {
             if (this.cutin != null)
             {
-                float num = 0.16666667f;
-                float num2 = 0.6666667f;
-                if (t < num)
+                float openEnd = 0.16666667f;
+                float holdEnd = 0.6666667f;
+                if (t < openEnd)
                 {
                     // Remaps 0..1/6 to 0..1 and eases it with sin(90t).
-                    t /= num;
-                    t = (float) Math.Sin((double) MathHelper.ToRadians((float) (t * 90f)));
-                    gameCore.drawManager.DrawSprite2D(graphics, content, gameCore.effectSprite2D, this.cutin, 0, 300 - ((int) (t * 160f)), 0x500, ((int) (t * 160f)) * 2, 0, 0x100 - ((int) (t * 256f)), 0x800, (int) (t * 512f), Color.White, SpriteAttribute.None);
+                    t /= openEnd;
+                    t = (float) Math.Sin(MathHelper.ToRadians(t * 90f));
+                    gameCore.drawManager.DrawSprite2D(graphics, content, gameCore.effectSprite2D, this.cutin, 0, 300 - ((int) (t * 160f)), 1280, ((int) (t * 160f)) * 2, 0, 256 - ((int) (t * 256f)), 2048, (int) (t * 512f), Color.White, SpriteAttribute.None);
                 }
-                else if (t < num2)
+                else if (t < holdEnd)
                 {
-                    gameCore.drawManager.DrawSprite2D(graphics, content, gameCore.effectSprite2D, this.cutin, 0, 140, 0x500, 320, 0, 0, 0x800, 0x200, Color.White, SpriteAttribute.None);
+                    gameCore.drawManager.DrawSprite2D(graphics, content, gameCore.effectSprite2D, this.cutin, 0, 140, 1280, 320, 0, 0, 2048, 512, Color.White, SpriteAttribute.None);
                 }
                 else
                 {
                     // Remaps 2/3..1 to 0..1.
-                    t = (t - num2) / 0.33333334f;
-                    t = (float) Math.Sin((double) MathHelper.ToRadians((float) (t * 90f)));
-                    gameCore.drawManager.DrawSprite2D(graphics, content, gameCore.effectSprite2D, this.cutin, 0, 140, 0x500, 320, (int) (t * 512f), (int) (t * 128f), 0x800 - (((int) (t * 512f)) * 2), 0x200 - (((int) (t * 128f)) * 2), new Color(new Vector4(1f, 1f, 1f, 1f - t)), SpriteAttribute.None);
+                    t = (t - holdEnd) / 0.33333334f;
+                    t = (float) Math.Sin(MathHelper.ToRadians(t * 90f));
+                    gameCore.drawManager.DrawSprite2D(graphics, content, gameCore.effectSprite2D, this.cutin, 0, 140, 1280, 320, (int) (t * 512f), (int) (t * 128f), 2048 - (((int) (t * 512f)) * 2), 512 - (((int) (t * 128f)) * 2), new Color(new Vector4(1f, 1f, 1f, 1f - t)), SpriteAttribute.None);
                 }
             }
         }
@@ -568,20 +558,20 @@ namespace TormeBex
         {
             if (message == UserInterfaceMessage.Sound)
             {
-                if (param1 == 0)
+                if (param1 == (int)UserInterfaceText.Sound.Active)
                 {
-                    if (param2 == 0)
+                    if (param2 == (int)UserInterfaceTextDraw.SoundParam.Push1)
                     {
                         this.gameCore.taskBattle.audioManager.RequestPlay("se_system_click");
                     }
-                    else if (param2 == 1)
+                    else if (param2 == (int)UserInterfaceTextDraw.SoundParam.Push2)
                     {
                         this.gameCore.taskBattle.audioManager.RequestPlay("se_system_click");
                     }
                 }
-                else if (param1 == 1)
+                else if (param1 == (int)UserInterfaceList.Sound.Active)
                 {
-                    if (param2 == 0)
+                    if (param2 == (int)UserInterfaceListDraw.SoundParam.Push)
                     {
                         this.gameCore.taskBattle.audioManager.RequestPlay("se_system_click");
                     }
@@ -589,7 +579,7 @@ namespace TormeBex
                     {
                         this.gameCore.taskBattle.audioManager.RequestPlay("se_system_click");
                     }
-                    else if (param2 == 2)
+                    else if (param2 == (int)UserInterfaceListDraw.SoundParam.Change)
                     {
                         this.gameCore.taskBattle.audioManager.RequestPlay("se_system_click");
                     }

@@ -123,9 +123,9 @@ namespace TormeBex
 
         #region ボイス
 
-        public override void Voice(GameCore gameCore, ActorVoice voideType)
+        public override void Voice(GameCore gameCore, ActorVoice voiceType)
         {
-            switch (voideType)
+            switch (voiceType)
             {
                 case ActorVoice.Attack:
                     break;

@@ -130,7 +130,7 @@ public class GameObjectAi_ID0001 : GameObjectActor {
 	//*********************************************************
 	public override void Voice(
 		GameCore gameCore,
-		ActorVoice voideType) {
+		ActorVoice voiceType) {
 	}
 }
 }

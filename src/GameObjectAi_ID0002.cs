@@ -134,7 +134,7 @@ public class GameObjectAi_ID0002 : GameObjectActor {
 	//*********************************************************
 	public override void Voice(
 		GameCore gameCore,
-		ActorVoice voideType) {
+		ActorVoice voiceType) {
 	}
 }
 }

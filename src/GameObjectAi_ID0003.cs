@@ -117,7 +117,7 @@ namespace TormeBex
 			// at once.
 			return true;
 		}
-		public override void Voice(GameCore gameCore, ActorVoice voideType)
+		public override void Voice(GameCore gameCore, ActorVoice voiceType)
 		{
 		}
 	}
