@@ -18,17 +18,17 @@ namespace TormeBex
         Vector3 attackEffectPositionFrom = new Vector3(0.0f, 0.0f, 0.0f);
         Vector3 attackEffectPositionTo = new Vector3(0.0f, 0.0f, 0.0f);
         Vector3 attackEffectRotationFrom = new Vector3(0.0f, 0.0f, 0.0f);
-        Vector3 attackEffectRotationTo = new Vector3(0.0f, 360.0f, 0.0f);
         /// <summary>
         /// The 360 in the rotation target gives a full turn around Y.
         /// </summary>
+        Vector3 attackEffectRotationTo = new Vector3(0.0f, 360.0f, 0.0f);
         Vector3 attackEffectScale = new Vector3(100.0f, 1.0f, 100.0f);
 
         // ダメージエフェクト
-        Vector3 damageEffectPosition = new Vector3(0.0f, 0.0f, 0.0f);
         /// <summary>
         /// The random offsets in DamageEffect spread these effects around the target.
         /// </summary>
+        Vector3 damageEffectPosition = new Vector3(0.0f, 0.0f, 0.0f);
         Vector3 damageEffectScale = new Vector3(128.0f, 128.0f, 0.0f);
 
         /// <summary>
@@ -40,8 +40,8 @@ namespace TormeBex
             name = "バーストビート";
 
             // 攻撃行動「有効」を設定
-            actionMatrix[ 0] = 1;
             // Entries 0 to 24 are all set, so every one of the 25 slots has this attack enabled.
+            actionMatrix[ 0] = 1;
             actionMatrix[ 1] = 1;
             actionMatrix[ 2] = 1;
             actionMatrix[ 3] = 1;
@@ -98,7 +98,7 @@ namespace TormeBex
             if (frameCnt < (frame - 120) && (frameCnt % 60) == 0)
             {
                 // ダメージ計算
-                int attackBonus = Damage(gameCore, gameObjectAttackFrom, gameObjectAttackTo, 500, 625);
+                int damage = Damage(gameCore, gameObjectAttackFrom, gameObjectAttackTo, 500, 625);
 
                 // ダメージエフェクト
                 DamageEffect(gameCore, gameObjectAttackTo);
@@ -116,7 +116,7 @@ namespace TormeBex
                 gameCore.taskBattle.cameraManager.Vibration(120, 12.5f);
 
                 // スコア計算
-                gameCore.taskBattle.battleScore.OnAttack(attackBonus);
+                gameCore.taskBattle.battleScore.OnAttack(damage);
 
                 // コントローラの振動を設定
                 gameCore.taskBattle.inputManager.Vibration(0.4f, 0.4f, 60);

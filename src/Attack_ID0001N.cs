@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using TormeBex;
 
 namespace TormeBex
 {
@@ -98,7 +97,7 @@ namespace TormeBex
             else if (frameCnt < frame - 120 && frameCnt % 10 == 0)
             {
                 //ダメージ
-                int damageValue = Damage(gameCore, gameObjectAttackFrom, gameObjectAttackTo, damageMin, damageMax);
+                Damage(gameCore, gameObjectAttackFrom, gameObjectAttackTo, damageMin, damageMax);
                 DamageEffect(gameCore, gameObjectAttackTo);
                 gameObjectAttackTo.PostureRequest(ActorDrawPosture.Damage);
                 gameObjectAttackTo.VibrationRequest(15);

@@ -40,8 +40,8 @@ public class Attack_ID0002S : AttackBase {
 		//*	行動パターン
 		//*****************
 
-		actionMatrix[0] = 1;
 		// Alternating 1/0 pattern over all 25 slots; slots 0, 2, ... 24 are set, 13 of 25.
+		actionMatrix[0] = 1;
 		actionMatrix[1] = 0;
 		actionMatrix[2] = 1;
 		actionMatrix[3] = 0;

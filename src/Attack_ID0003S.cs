@@ -382,8 +382,8 @@ public class Attack_ID0003S : AttackBase {
 		damageEffectScaleTo.Y = 300.0f;
 		damageEffectScaleTo.Z = 50.0f;
 
-		GameObjectEffect_ID0003 obj1 = (GameObjectEffect_ID0003)gameCore.taskBattle.gameObjectCacheEffect_ID0003.Get();
-		obj1.Initialize(
+		GameObjectEffect_ID0003 pillarEffect = (GameObjectEffect_ID0003)gameCore.taskBattle.gameObjectCacheEffect_ID0003.Get();
+		pillarEffect.Initialize(
 			gameCore,
 			damageEffectPosition,
 			Vector3.Zero,
@@ -393,7 +393,7 @@ public class Attack_ID0003S : AttackBase {
 			Vector4.Zero,
 			60,
 			gameCore.texturePillarB);
-		gameCore.taskBattle.arrayEffect.Add(obj1);
+		gameCore.taskBattle.arrayEffect.Add(pillarEffect);
 
 		gameCore.taskBattle.audioManager.RequestPlay(
 			"se_grandcrosssymphony_2");
@@ -424,7 +424,7 @@ public class Attack_ID0003S : AttackBase {
 					damageEffectPosition,
 					damageEffectScaleFrom,
 					360 * cnt / 16,
-					((float)gameCore.random.Next(0, 1000) / 1000.0f) * 0.5f + 0.5f,
+					gameCore.random.Next(0, 1000) / 1000.0f * 0.5f + 0.5f,
 					gameCore.random.Next(180, 240),
 					gameCore.textureVolumeRenderingFlameG);
 				gameCore.taskBattle.arrayEffect.Add(obj);
