@@ -65,52 +65,52 @@ namespace TormeBex
         #region 行動
 
         /// <summary>
-        /// Fills actionMatrix with val2, then flips exactly attackNum random cells to val1: attack
-        /// marks 15 cells with 1, defence leaves 10 cells at 0 among 1s.
+        /// Fills actionMatrix with clearValue, then flips exactly setCount random cells to setValue:
+        /// attack marks 15 cells with 1, defence leaves 10 cells at 0 among 1s.
         /// </summary>
         public override void ActionInitialize(GameCore gameCore, bool attack)
         {
-            int val0, val1, val2, val3;
-            bool cont;
-            int attackNum;
+            int i, setValue, clearValue, index;
+            bool set;
+            int setCount;
 
             //攻撃用ビット列
             if (attack == true)
             {
-                val1 = 1;
-                val2 = 0;
-                attackNum = 15;
+                setValue = 1;
+                clearValue = 0;
+                setCount = 15;
             }
             //防御用ビット列
             else
             {
-                val1 = 0;
-                val2 = 1;
-                attackNum = 10;
+                setValue = 0;
+                clearValue = 1;
+                setCount = 10;
             }
 
             //0埋め
-            for (val0 = 0; val0 < actionMatrix.Length; val0++)
+            for (i = 0; i < actionMatrix.Length; i++)
             {
-                actionMatrix[val0] = val2;
+                actionMatrix[i] = clearValue;
             }
 
             //1詰め
-            for (val0 = 0; val0 < attackNum; val0++)
+            for (i = 0; i < setCount; i++)
             {
-                cont = false;
+                set = false;
                 do
                 {
-                    // Picks from 0 to 24; attackNum must stay at 25 or less or this loop never
+                    // Picks from 0 to 24; setCount must stay at 25 or less or this loop never
                     // ends.
-                    val3 = gameCore.random.Next(0, 25);
+                    index = gameCore.random.Next(0, 25);
                     // Redraws until an unflipped cell is hit, so no cell is counted twice.
-                    if (actionMatrix[val3] == val2)
+                    if (actionMatrix[index] == clearValue)
                     {
-                        actionMatrix[val3] = val1;
-                        cont = true;
+                        actionMatrix[index] = setValue;
+                        set = true;
                     }
-                } while (cont == false);
+                } while (set == false);
             }
         }
 

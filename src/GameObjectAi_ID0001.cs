@@ -23,41 +23,41 @@ public class GameObjectAi_ID0001 : GameObjectActor {
 
 		// All four special attack slots are null, so this fighter uses only its normal attack.
 		normalAttack = gameCore.taskBattle.attack_ID0002N;
-		specialAttack[0] = null;
-		specialAttack[1] = null;
-		specialAttack[2] = null;
-		specialAttack[3] = null;
+		specialAttack[(int)AttackAttribute.Left] = null;
+		specialAttack[(int)AttackAttribute.Top] = null;
+		specialAttack[(int)AttackAttribute.Right] = null;
+		specialAttack[(int)AttackAttribute.Bottom] = null;
 
 		cutin = gameCore.textureSpecialAttack_1;
 
 		//********************
 		//*	モデル設定
 		//********************
-		model[0] = gameCore.modelCharacter1_0;
-		model[1] = gameCore.modelCharacter1_1;
-		model[2] = gameCore.modelCharacter1_2;
-		model[3] = gameCore.modelCharacter1_3;
+		model[(int)ActorDrawPosture.Normal] = gameCore.modelCharacter1_0;
+		model[(int)ActorDrawPosture.Attack] = gameCore.modelCharacter1_1;
+		model[(int)ActorDrawPosture.Damage] = gameCore.modelCharacter1_2;
+		model[(int)ActorDrawPosture.Dead] = gameCore.modelCharacter1_3;
 
 		//********************
 		//*	スキニング
 		//********************
-		skinning[0] = gameCore.skinningCharacter1_0;
-		skinning[1] = gameCore.skinningCharacter1_1;
-		skinning[2] = gameCore.skinningCharacter1_2;
-		skinning[3] = gameCore.skinningCharacter1_3;
+		skinning[(int)ActorDrawPosture.Normal] = gameCore.skinningCharacter1_0;
+		skinning[(int)ActorDrawPosture.Attack] = gameCore.skinningCharacter1_1;
+		skinning[(int)ActorDrawPosture.Damage] = gameCore.skinningCharacter1_2;
+		skinning[(int)ActorDrawPosture.Dead] = gameCore.skinningCharacter1_3;
 
 		//********************
 		//*	マテリアル設定
 		//********************
-		materialSet[0] = gameCore.materialCharacter1_0;
-		materialSet[1] = gameCore.materialCharacter1_1;
-		materialSet[2] = gameCore.materialCharacter1_2;
-		materialSet[3] = gameCore.materialCharacter1_3;
+		materialSet[(int)ActorDrawPosture.Normal] = gameCore.materialCharacter1_0;
+		materialSet[(int)ActorDrawPosture.Attack] = gameCore.materialCharacter1_1;
+		materialSet[(int)ActorDrawPosture.Damage] = gameCore.materialCharacter1_2;
+		materialSet[(int)ActorDrawPosture.Dead] = gameCore.materialCharacter1_3;
 
-		animationPlayer[0] = gameCore.animationCharacter1_0;
-		animationPlayer[1] = gameCore.animationCharacter1_1;
-		animationPlayer[2] = gameCore.animationCharacter1_2;
-		animationPlayer[3] = gameCore.animationCharacter1_3;
+		animationPlayer[(int)ActorDrawPosture.Normal] = gameCore.animationCharacter1_0;
+		animationPlayer[(int)ActorDrawPosture.Attack] = gameCore.animationCharacter1_1;
+		animationPlayer[(int)ActorDrawPosture.Damage] = gameCore.animationCharacter1_2;
+		animationPlayer[(int)ActorDrawPosture.Dead] = gameCore.animationCharacter1_3;
 
 		PostureRequest(ActorDrawPosture.Normal);
 	}
@@ -79,39 +79,39 @@ public class GameObjectAi_ID0001 : GameObjectActor {
 		bool attack) {
 
 		int no;
-		int tureNo;
-		int falseNo;
+		int setValue;
+		int clearValue;
 		int cnt;
-		bool tureFlag;
-		int num;
-		int target;
+		bool set;
+		int setCount;
+		int index;
 
 		// 15 slots become 1 when attacking; otherwise 10 slots become 0 among 1s.
 		if (attack) {
-			tureNo = 1;
-			falseNo = 0;
-			num = 15;
+			setValue = 1;
+			clearValue = 0;
+			setCount = 15;
 		} else {
-			tureNo = 0;
-			falseNo = 1;
-			num = 10;
+			setValue = 0;
+			clearValue = 1;
+			setCount = 10;
 		}
 
 		for (no = 0; no < actionMatrix.Length; no ++) {
-			actionMatrix[no] = falseNo;
+			actionMatrix[no] = clearValue;
 		}
 
 		// The retry loop ends only while enough unflipped slots remain among indices 0 to 24, so
-		// num must not exceed 25.
-		for (cnt = 0; cnt < num; cnt ++) {
-		    tureFlag = false;
+		// setCount must not exceed 25.
+		for (cnt = 0; cnt < setCount; cnt ++) {
+		    set = false;
 			do {
-			    target = gameCore.random.Next(0, 25);
-				if (actionMatrix[target] == falseNo) {
-					actionMatrix[target] = tureNo;
-					tureFlag = true;
+			    index = gameCore.random.Next(0, 25);
+				if (actionMatrix[index] == clearValue) {
+					actionMatrix[index] = setValue;
+					set = true;
 				}
-			} while (!tureFlag);
+			} while (!set);
 		}
 	}
 

@@ -15,40 +15,40 @@ namespace TormeBex
 		public GameObjectAi_ID0003(GameCore gameCore, string name, ActorPosition actorPosition)
 			: base(gameCore, name, actorPosition)
 		{
-			//--- LabelDispを無効にする ---
+			//--- pointerDispを無効にする ---
 			pointerDisp = false;
 
 			//--- 通常攻撃の登録処理 ---
 			normalAttack = gameCore.taskBattle.attack_ID0004N;
 
 			//--- 必殺技の登録処理 ---
-			specialAttack[0] = null;
-			specialAttack[1] = null;
-			specialAttack[2] = null;
-			specialAttack[3] = null;
+			specialAttack[(int)AttackAttribute.Left] = null;
+			specialAttack[(int)AttackAttribute.Top] = null;
+			specialAttack[(int)AttackAttribute.Right] = null;
+			specialAttack[(int)AttackAttribute.Bottom] = null;
 
 			cutin = gameCore.textureSpecialAttack_1;
 
 			//---【モデル】キャラクター1のモデルをセットする ---
-			model[0] = gameCore.modelCharacter1_0;
-			model[1] = gameCore.modelCharacter1_1;
-			model[2] = gameCore.modelCharacter1_2;
-			model[3] = gameCore.modelCharacter1_3;
+			model[(int)ActorDrawPosture.Normal] = gameCore.modelCharacter1_0;
+			model[(int)ActorDrawPosture.Attack] = gameCore.modelCharacter1_1;
+			model[(int)ActorDrawPosture.Damage] = gameCore.modelCharacter1_2;
+			model[(int)ActorDrawPosture.Dead] = gameCore.modelCharacter1_3;
 			// スキニング情報をメモリからバッファに読み込む
-			skinning[0] = gameCore.skinningCharacter1_0;
-			skinning[1] = gameCore.skinningCharacter1_1;
-			skinning[2] = gameCore.skinningCharacter1_2;
-			skinning[3] = gameCore.skinningCharacter1_3;
+			skinning[(int)ActorDrawPosture.Normal] = gameCore.skinningCharacter1_0;
+			skinning[(int)ActorDrawPosture.Attack] = gameCore.skinningCharacter1_1;
+			skinning[(int)ActorDrawPosture.Damage] = gameCore.skinningCharacter1_2;
+			skinning[(int)ActorDrawPosture.Dead] = gameCore.skinningCharacter1_3;
 			// マテリアル情報をメモリからバッファに読み込む
-			materialSet[0] = gameCore.materialCharacter1_0;
-			materialSet[1] = gameCore.materialCharacter1_1;
-			materialSet[2] = gameCore.materialCharacter1_2;
-			materialSet[3] = gameCore.materialCharacter1_3;
+			materialSet[(int)ActorDrawPosture.Normal] = gameCore.materialCharacter1_0;
+			materialSet[(int)ActorDrawPosture.Attack] = gameCore.materialCharacter1_1;
+			materialSet[(int)ActorDrawPosture.Damage] = gameCore.materialCharacter1_2;
+			materialSet[(int)ActorDrawPosture.Dead] = gameCore.materialCharacter1_3;
 			// アニメーション情報をメモリからバッファに読み込む
-			animationPlayer[0] = gameCore.animationCharacter1_0;
-			animationPlayer[1] = gameCore.animationCharacter1_1;
-			animationPlayer[2] = gameCore.animationCharacter1_2;
-			animationPlayer[3] = gameCore.animationCharacter1_3;
+			animationPlayer[(int)ActorDrawPosture.Normal] = gameCore.animationCharacter1_0;
+			animationPlayer[(int)ActorDrawPosture.Attack] = gameCore.animationCharacter1_1;
+			animationPlayer[(int)ActorDrawPosture.Damage] = gameCore.animationCharacter1_2;
+			animationPlayer[(int)ActorDrawPosture.Dead] = gameCore.animationCharacter1_3;
 
 			//--- 表情を初期化する ---
 			PostureRequest(ActorDrawPosture.Normal);

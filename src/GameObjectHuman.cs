@@ -138,34 +138,34 @@ namespace TormeBex
 		/// <param name="attack"></param>
 		public override void ActionInitialize(GameCore gameCore, bool attack)
 		{
-			int param0;
-			int param1;
-			int param2;
+			int setValue;
+			int clearValue;
+			int i;
 			
 			if(attack)
 			{
-				param0 = 1;
-				param1 = 0;
+				setValue = 1;
+				clearValue = 0;
 			}
 			else
 			{
-				param0 = 0;
-				param1 = 1;
+				setValue = 0;
+				clearValue = 1;
 			}
 
 			// 行動回数の決定(2, 3)
 			this.actionTime = gameCore.random.Next(2, 4);
 
 			// 操作行列の初期化
-			for (param2 = 0; param2 < this.actionMatrix.Length; param2++)
+			for (i = 0; i < this.actionMatrix.Length; i++)
 			{
 				// The grid is cleared to the off value for this mode: 0 when attacking, 1 when
 				// defending.
-				this.actionMatrix[param2] = param1;
+				this.actionMatrix[i] = clearValue;
 			}
 
 			//10個立つような行列を作る
-			for (param2 = 0; param2 < 10; param2++)
+			for (i = 0; i < 10; i++)
 			{
 				int index = 0;
 				bool set = false;
@@ -174,9 +174,9 @@ namespace TormeBex
 					// Any of the 25 cells can be chosen. The retry loop ensures 10 separate cells
 					// get flipped.
 					index = gameCore.random.Next(0, 25);
-					if (this.actionMatrix[index] == param1)
+					if (this.actionMatrix[index] == clearValue)
 					{
-						this.actionMatrix[index] = param0;
+						this.actionMatrix[index] = setValue;
 						set = true;
 					}
 				} while (!set);
@@ -218,7 +218,7 @@ namespace TormeBex
 						specialAttack[skillIndex].GetActionMatrix(ref this.actionMatrix);
 					}
 					
-					for (param2 = 0; param2 < this.actionTime; param2++)
+					for (i = 0; i < this.actionTime; i++)
 					{
 						// The pattern is scrambled with actionTime random flips at 0..3, so the
 						// player needs about the same number of flips to restore it.

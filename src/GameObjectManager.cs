@@ -141,9 +141,6 @@ namespace TormeBex
 		//-------------------------------
 		static public void Draw(GraphicsDeviceManager graphics, ContentManager content, GameCore gameCore, ArrayList arrayGameObject)
 		{
-			ArrayList deleteArray = new ArrayList();
-			deleteArray.Clear();
-
 			foreach (GameObjectBase gameObject in arrayGameObject)
 			{
 				gameObject.Draw(graphics, content, gameCore);
@@ -242,9 +239,9 @@ namespace TormeBex
 
 			// Source objects are removed after both loops finish, so arrayGameObject1 is not
 			// changed while it is being iterated.
-			foreach (GameObjectBase delteObject in deleteArray)
+			foreach (GameObjectBase deleteObject in deleteArray)
 			{
-				arrayGameObject1.Remove(delteObject);
+				arrayGameObject1.Remove(deleteObject);
 			}
 		}
 	}
