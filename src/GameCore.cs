@@ -722,7 +722,6 @@ namespace TormeBex
         {
             // 「デバイス Capabilities の設定」
             PresentationParameters pp = e.GraphicsDeviceInformation.PresentationParameters;
-            GraphicsAdapter adapter = e.GraphicsDeviceInformation.Adapter;
 
             // 4xマルチサンプル
             pp.MultiSampleCount = 4;

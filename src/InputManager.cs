@@ -50,7 +50,7 @@ namespace TormeBex
             statePressedOld = statePressed;
             //今回の入力状態をリセット
 
-            statePressed = default(int);
+            statePressed = 0;
 
             //ジョイパッド
             //Buttons_DPadUp

@@ -608,10 +608,10 @@ namespace TormeBex
 						else
 						{
 							// 終了かを求める
-							bool exit = cameraManager.CameraMoveCheck();
+							bool cameraMoving = cameraManager.CameraMoveCheck();
 
 							// 終了かで分岐する
-							if (exit == false)
+							if (cameraMoving == false)
 							{
 								SetBattleStatus(TaskBattleStatus.LeftSideAttackLifeCheck); // 体力確認 
 							}
@@ -890,10 +890,10 @@ namespace TormeBex
 						else
 						{
 							// 終了かを求める
-							bool exit = cameraManager.CameraMoveCheck();
+							bool cameraMoving = cameraManager.CameraMoveCheck();
 
 							// 終了かで分岐する
-							if (exit == false)
+							if (cameraMoving == false)
 							{
 								SetBattleStatus(TaskBattleStatus.RightSideAttackLifeCheck); // 体力確認 
 							}

@@ -183,7 +183,7 @@ namespace TormeBex
 			this.inputManager.Update();
 			// While the Guide overlay is visible, UI and audio updates are skipped, though input
 			// state still updates.
-			if (Microsoft.Xna.Framework.GamerServices.Guide.IsVisible)
+			if (Guide.IsVisible)
 			{
 				return TaskReturnVal.None;
 			}
@@ -300,13 +300,13 @@ namespace TormeBex
 			if (gameCore.taskManager.GetStatus() != TaskManagerStatus.None)
 			{
 				// The fade parameter is scaled to an alpha byte, for example 0.5 becomes 127.
-				byte fadeColor = (byte)(gameCore.taskManager.GetFadeParam() * 255f);
+				byte fadeParam = (byte)(gameCore.taskManager.GetFadeParam() * 255f);
 				gameCore.drawManager.DrawFade
 				(
 					graphics,
 					content,
 					gameCore.effectColor,
-					new Color((byte)0, (byte)0, (byte)0, fadeColor)
+					new Color((byte)0, (byte)0, (byte)0, fadeParam)
 				);
 			}
 		}
@@ -332,20 +332,20 @@ namespace TormeBex
 			// that the list sends.
 			if (message == UserInterfaceMessage.Sound)
 			{
-				if (param1 == 0)
+				if (param1 == (int)UserInterfaceText.Sound.Active)
 				{
-					if (param2 == 0)
+					if (param2 == (int)UserInterfaceTextDraw.SoundParam.Push1)
 					{
 						this.audioManager.RequestPlay("se_system_click");
 					}
-					else if (param2 == 1)
+					else if (param2 == (int)UserInterfaceTextDraw.SoundParam.Push2)
 					{
 						this.audioManager.RequestPlay("se_system_click");
 					}
 				}
-				else if (param1 == 1)
+				else if (param1 == (int)UserInterfaceList.Sound.Active)
 				{
-					if (param2 == 0)
+					if (param2 == (int)UserInterfaceListDraw.SoundParam.Push)
 					{
 						this.audioManager.RequestPlay("se_system_click");
 					}
@@ -353,7 +353,7 @@ namespace TormeBex
 					{
 						this.audioManager.RequestPlay("se_system_click");
 					}
-					else if (param2 == 2)
+					else if (param2 == (int)UserInterfaceListDraw.SoundParam.Change)
 					{
 						this.audioManager.RequestPlay("se_system_click");
 					}

@@ -85,7 +85,7 @@ namespace TormeBex
 			GC.Collect();
 		}
 
-		public TaskReturnVal Update(Microsoft.Xna.Framework.GameTime gameTime, GraphicsDeviceManager  graphics, ContentManager content, SoundBank soundBank, GameCore gameCore)
+		public TaskReturnVal Update(GameTime gameTime, GraphicsDeviceManager  graphics, ContentManager content, SoundBank soundBank, GameCore gameCore)
 		{
 			// 入力状態更新
 			inputManager.Update();
@@ -123,7 +123,7 @@ namespace TormeBex
 			return TaskReturnVal.None;
 		}
 
-		public void Draw(Microsoft.Xna.Framework.GameTime gameTime, GraphicsDeviceManager  graphics, ContentManager content, SoundBank soundBank, GameCore gameCore)
+		public void Draw(GameTime gameTime, GraphicsDeviceManager  graphics, ContentManager content, SoundBank soundBank, GameCore gameCore)
 		{
 			// 背景描画
 			gameCore.drawManager.DrawSprite2D(graphics, content, gameCore.effectSprite2D, gameCore.textureScreenStory, 0, 0, 1280, 720, 0, 0, 1024, 1024, Color.White, SpriteAttribute.None);
@@ -151,20 +151,20 @@ namespace TormeBex
 			// combination currently plays the same click.
 			if (message == UserInterfaceMessage.Sound)
 			{
-				if (param1 == 0)
+				if (param1 == (int)UserInterfaceText.Sound.Active)
 				{
-					if (param2 == 0)
+					if (param2 == (int)UserInterfaceTextDraw.SoundParam.Push1)
 					{
 						audioManager.RequestPlay("se_system_click");
 					}
-					else if (param2 == 1)
+					else if (param2 == (int)UserInterfaceTextDraw.SoundParam.Push2)
 					{
 						audioManager.RequestPlay("se_system_click");
 					}
 				}
-				else if (param1 == 1)
+				else if (param1 == (int)UserInterfaceList.Sound.Active)
 				{
-					if (param2 == 0)
+					if (param2 == (int)UserInterfaceListDraw.SoundParam.Push)
 					{
 						audioManager.RequestPlay("se_system_click");
 					}
@@ -172,7 +172,7 @@ namespace TormeBex
 					{
 						audioManager.RequestPlay("se_system_click");
 					}
-					else if (param2 == 2)
+					else if (param2 == (int)UserInterfaceListDraw.SoundParam.Change)
 					{
 						audioManager.RequestPlay("se_system_click");
 					}

@@ -179,13 +179,13 @@ namespace TormeBex
 		/// <param name="graphics"></param>
 		/// <param name="content"></param>
 		/// <param name="gameCore"></param>
-		/// <param name="fontDictionary">true なら日本語フォント、false なら ASCII フォント</param>
+		/// <param name="useFontDictionary">true なら日本語フォント、false なら ASCII フォント</param>
 		/// <param name="x"></param>
 		/// <param name="y"></param>
 		/// <param name="text"></param>
-		protected void DrawLine(GraphicsDeviceManager graphics, ContentManager content, GameCore gameCore, bool fontDictionary, int x, int y, string text)
+		protected void DrawLine(GraphicsDeviceManager graphics, ContentManager content, GameCore gameCore, bool useFontDictionary, int x, int y, string text)
 		{
-			if (!fontDictionary)
+			if (!useFontDictionary)
 			{
 				gameCore.drawManager.DrawText
 				(

@@ -187,14 +187,14 @@ namespace TormeBex
 				{
 					//決定
 					this.SendMessage(UserInterfaceMessage.Command, 0, this.select + this.display);
-					this.SendMessage(UserInterfaceMessage.Sound, 1, 0);
+					this.SendMessage(UserInterfaceMessage.Sound, (int)UserInterfaceList.Sound.Active, (int)UserInterfaceListDraw.SoundParam.Push);
 					return;
 				}
 				else if (param1 == 5)
 				{
 					//キャンセル
 					this.SendMessage(UserInterfaceMessage.Command, 1, 0);
-					this.SendMessage(UserInterfaceMessage.Sound, 1, 1);
+					this.SendMessage(UserInterfaceMessage.Sound, (int)UserInterfaceList.Sound.Active, 1);
 					return;
 				}
 
@@ -254,7 +254,7 @@ namespace TormeBex
 					this.SendMessage(UserInterfaceMessage.Command, 2, this.select + this.display);
 					
 					//文字音声
-					this.SendMessage(UserInterfaceMessage.Sound, 1, 2);
+					this.SendMessage(UserInterfaceMessage.Sound, (int)UserInterfaceList.Sound.Active, (int)UserInterfaceListDraw.SoundParam.Change);
 				}
 			}
 		}

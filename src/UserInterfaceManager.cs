@@ -19,35 +19,35 @@ namespace TormeBex
             // Only one input is forwarded per frame; the first set bit in this order wins, so
             // pressing up and a button together sends only up (0).
             int key = -1;
-            if ((inputManager.GetStateDown() & (uint)InputButton.Up) != 0)
+            if ((inputManager.GetStateDown() & (int)InputButton.Up) != 0)
             {
                 key = 0;
             }
-            else if ((inputManager.GetStateDown() & (uint)InputButton.Down) != 0)
+            else if ((inputManager.GetStateDown() & (int)InputButton.Down) != 0)
             {
                 key = 1;
             }
-            else if ((inputManager.GetStateDown() & (uint)InputButton.Left) != 0)
+            else if ((inputManager.GetStateDown() & (int)InputButton.Left) != 0)
             {
                 key = 2;
             }
-            else if ((inputManager.GetStateDown() & (uint)InputButton.Right) != 0)
+            else if ((inputManager.GetStateDown() & (int)InputButton.Right) != 0)
             {
                 key = 3;
             }
-            else if ((inputManager.GetStateDown() & (uint)InputButton.A) != 0)
+            else if ((inputManager.GetStateDown() & (int)InputButton.A) != 0)
             {
                 key = 4;
             }
-            else if ((inputManager.GetStateDown() & (uint)InputButton.B) != 0)
+            else if ((inputManager.GetStateDown() & (int)InputButton.B) != 0)
             {
                 key = 5;
             }
-            else if ((inputManager.GetStateDown() & (uint)InputButton.X) != 0)
+            else if ((inputManager.GetStateDown() & (int)InputButton.X) != 0)
             {
                 key = 6;
             }
-            else if ((inputManager.GetStateDown() & (uint)InputButton.Y) != 0)
+            else if ((inputManager.GetStateDown() & (int)InputButton.Y) != 0)
             {
                 key = 7;
             }
